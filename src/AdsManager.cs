@@ -46,7 +46,13 @@ public class AdsManager : MonoBehaviour
     #region AdFuncionality
     public void CheckShowAd()
     {
-      
+        int veces = PlayerPrefs.GetInt("VecesNotRewareded", 0) + 1;
+        PlayerPrefs.SetInt("VecesNotRewareded", veces);
+        PlayerPrefs.Save();
+        if (veces >= vecesAMostrarAnuncio)
+        {
+            ShowRewardedVideo(AdType.notRewared);
+        }
     }
 
     public void ShowExtraUpgradeRewardedAd()

@@ -672,7 +672,7 @@ public class EnemyController : MonoBehaviour {
         realTimeBetweenEnemeies = realTimeBetweenEnemeies/startEasyMultiplier;
         this.contDisruptor = Mathf.RoundToInt(this.contDisruptor*startEasyMultiplier);
 
-        if (modeController.modo == (int)ModeTypes.TUTORIAL) {
+        if (modeController.modo == ModeController.MODO_TUTORIAL) {
             // A large negative counter keeps disruptors from appearing during the tutorial's fixed
             // 10 enemies.
             contDisruptor = -550;

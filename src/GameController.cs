@@ -181,8 +181,9 @@ public class GameController : MonoBehaviour
     }
     public void ShowRevivePopUp()
     {
-        // OnAdKo stays subscribed until EmpezarAcabarJuego removes it.
+        // Both ad handlers come off, so a later failed ad in this run cannot end it again.
         adsManager.OnAdFinishedOk -= ShowRevivePopUp;
+        adsManager.OnAdKo -= EmpezarAcabarJuego;
         generalPopUp.OnOkButton += Revivir;
         generalPopUp.MostrarPopUp("Prepare to revive!", "Thank you very much for support this game, prepare to revive!", "Revive");
     }

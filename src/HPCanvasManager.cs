@@ -19,8 +19,8 @@ public class HPCanvasManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Each death marks the slot of the last surviving ship, so navesVivas must already be reduced
-    /// when this event fires.
+    /// Each death marks the slot of the ship being lost, the last living one, so navesVivas still
+    /// counts that ship when this event fires.
     /// </summary>
     public void OnShipDestroy()
     {

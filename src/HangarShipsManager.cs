@@ -9,6 +9,16 @@ using UnityEngine.UI;
 
 public class HangarShipsManager : MonoBehaviour
 {
+    public enum ShipID
+    {
+        FALCOT,
+        BEAMER,
+        BIGSHOOTS,
+        ENERGY,
+        FOXTEER,
+        MOONSIDE
+    }
+
     public NavigationManager navigationManager;
     public MenuAudioManager menuAudioManager;
     public UIUpgradeManager upgradeManager;

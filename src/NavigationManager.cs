@@ -73,6 +73,14 @@ public class NavigationManager : MonoBehaviour
     {
 
     }
+    private void Update()
+    {
+        // The back button on Android arrives as Escape.
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            Back();
+        }
+    }
     public void ResetTime()
     {
         lastTimeClicked = 0;

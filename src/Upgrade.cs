@@ -18,6 +18,32 @@ public class Upgrade : ScriptableObject {
         TIPO_FX
     }
 
+    public enum UpgradeTypeID
+    {
+        RESTAURAR = 3,
+        HANGAR_FX = 6,
+        HIDE_TOAST = 7,
+        HANGAR_DECORATION = 8,
+        HANGAR_UI_COLOR = 9,
+        HANGAR_SHIP_MODEL = 10,
+        MODE_SELECT_UI = 17,
+        POP_UP_UI = 18,
+        SHIP_INFO_UI = 19,
+        SHIP_LIST_UI = 20,
+        UPGRADE_UI = 21,
+        UPGRADE_SELECT_UI = 22,
+        OPTION_UI = 23,
+        COUNDOWN_CLIP = 39,
+        MENU_CLIP = 40,
+        RANDOM_MUSIC = 50,
+        TEMA_MUSICA = 51,
+        NAVES_EN_MENU = 52,
+        PLAY_GAMES_UI = 61,
+        PLANET_SELECT_UI = 64,
+        LEVEL_SELECT_UI = 65,
+        DAILY_UPGRADE_UI = 66
+    }
+
     public string nombre;
 
     [TextArea(3, 10)]

@@ -1,0 +1,11 @@
+// The "InitialTutorial" scene, built in code the way its scene file would hold it.
+using UnityEngine;
+using static SceneKit;
+
+public static class InitialTutorialScene
+{
+    public static void Build()
+    {
+        Add<Camera>("Main Camera").tag = "MainCamera";
+    }
+}

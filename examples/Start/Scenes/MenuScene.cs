@@ -1,0 +1,11 @@
+// The "Menu" scene, built in code the way its scene file would hold it.
+using UnityEngine;
+using static SceneKit;
+
+public static class MenuScene
+{
+    public static void Build()
+    {
+        Add<Camera>("Main Camera").tag = "MainCamera";
+    }
+}

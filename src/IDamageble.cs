@@ -1,0 +1,4 @@
+public interface IDamageble
+{
+    void OnTakeDamage(float damage);
+}

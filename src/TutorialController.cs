@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class TutorialController : MonoBehaviour {
+
+    public void NextStep()
+    {
+    }
+}
