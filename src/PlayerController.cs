@@ -65,17 +65,17 @@ public class PlayerController : MonoBehaviour
                 MoverNaves(punto);
                 haElegidoDestino = true;
             }
-            else if (Time.timeScale == 0)
+            // With time stopped (pause, popups, intros) only choosing a position takes taps.
+            else if (Time.timeScale > 0)
             {
-                // Pausa, popups e intros: no se mueve nada.
-            }
-            else if (specialAttackActivo)
-            {
-                specialAttackController.InputRecibido(punto);
-            }
-            else if (shipsCanMove)
-            {
-                MoverNaves(punto);
+                if (specialAttackActivo)
+                {
+                    specialAttackController.InputRecibido(punto);
+                }
+                else if (shipsCanMove)
+                {
+                    MoverNaves(punto);
+                }
             }
         }
     }
