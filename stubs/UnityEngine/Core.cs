@@ -116,6 +116,10 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeSelf => m_Active;
         public bool activeInHierarchy => !destroyed && m_Active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        // A prefab held by the scene is an asset: it never runs, yet its own hierarchy answers component queries.
+        internal bool prefabHolder;
+        bool activeInAsset => !destroyed && m_Active && (transform.parent == null || transform.parent.gameObject.prefabHolder
+                                                          || transform.parent.gameObject.activeInAsset);
 
         public void SetActive(bool value)
         {
@@ -146,7 +150,7 @@ namespace UnityEngine
 
         IEnumerable<GameObject> Hierarchy(bool includeInactive)
         {
-            if (!includeInactive && !activeInHierarchy) yield break;
+            if (!includeInactive && !activeInAsset) yield break;
             yield return this;
             foreach (var child in transform.children.ToArray())
                 foreach (var g in child.gameObject.Hierarchy(includeInactive)) yield return g;
@@ -160,7 +164,7 @@ namespace UnityEngine
         public T GetComponentInParent<T>()
         {
             for (var t = transform; t != null; t = t.parent)
-                if (t.gameObject.activeInHierarchy) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
+                if (t.gameObject.activeInAsset) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
             return default;
         }
 

@@ -241,7 +241,7 @@ public static class GameScene
         pauseUI.pauseTitleTxt = Text("Title", pause.transform, "Pause");
         var pauseButtons = new[]
         {
-            Btn("ResumeButton", pause.transform, "Resume", game.DesPausar),
+            Btn("ResumeButton", pause.transform, "Resume", () => { pause.SetActive(false); game.DesPausar(); }),
             Btn("PlayAgainButton", pause.transform, "Restart", game.PlayAgain),
             Btn("MenuButton", pause.transform, "Menu", game.GoMenu),
             Btn("HangarButton", pause.transform, "Hangar", game.GoHangar),

@@ -38,7 +38,12 @@ public static class SceneKit
     }
 
     /// <summary>The inactive holder of a scene's prefabs: templates that Instantiate copies.</summary>
-    public static Transform Prefabs() => Obj("Prefabs", null, false).transform;
+    public static Transform Prefabs()
+    {
+        var holder = Obj("Prefabs", null, false);
+        holder.prefabHolder = true;
+        return holder.transform;
+    }
 
     /// <summary>Sets an inspector field (public or [SerializeField], any access) by name.</summary>
     public static T Set<T>(T target, string field, object value)
