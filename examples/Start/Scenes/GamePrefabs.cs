@@ -25,6 +25,8 @@ public class GamePrefabs
     public Material[] backgrounds;
     public GameObject[] deathFx, allyShotImpactFx, allyMissileImpactFx, enemyShotImpactFx;
     public GameObject[] coinPickUpFx, expPickUpFx, powerPickUpFx, saPickUpFx, shieldHitFx, allyDeathFx, backgroundFx, hyperSpeedFx;
+    // Laser (upgrade 12): the hit effects of every beam, player's and enemies'.
+    GameObject[] laserHitFx;
 
     // EnemyController and BossController
     public GameObject spaceVigil, suicide, disruptor, patrol, asteroid, stalker, launcher;
@@ -47,7 +49,7 @@ public class GamePrefabs
     {
         this.holder = holder;
 
-        // Effects first: the ships, projectiles and bosses below point at some of them.
+        // Effects first: the lasers and enemy shots below point at some of them.
         deathFx = Fxs("DeathFX", 3);
         allyShotImpactFx = Fxs("AllyShotImpactFX", 3);
         allyMissileImpactFx = Fxs("AllyMissileImpactFX", 3);
@@ -58,6 +60,7 @@ public class GamePrefabs
         saPickUpFx = Fxs("SpecialAttackPickUpFX", 3);
         allyDeathFx = Fxs("AllyDeathFX", 3);
         hyperSpeedFx = Fxs("HyperSpeedFX", 3);
+        laserHitFx = Fxs("LaserHitFX", 4);
         shieldHitFx = new GameObject[3];
         for (int i = 0; i < 3; i++)
         {
@@ -281,7 +284,7 @@ public class GamePrefabs
         laser.width = width;
         laser.lenght = length;
         laser.secondPoint = new Vector3(0, 0, 1);
-        laser.hitFXUpgrades = Fxs(name + "HitFX", 4);
+        laser.hitFXUpgrades = laserHitFx;
         laser.matUpgrades = new Material[3];
         return laser;
     }
@@ -496,22 +499,18 @@ public class GamePrefabs
 
     void BuildModes()
     {
-        storyTeller = StoryTeller(holder);
+        storyTeller = StoryTeller();
         newAreasMode = Obj("NewAreasMode", holder);
         newAreasMode.AddComponent<NewAreaManager>();
         historyMode = Obj("HistoryMode", holder);
         historyMode.AddComponent<HistoryManager>().storyTellerGO = storyTeller;
-        // The tutorial carries its own dialogue box.
-        tutorialMode = UI("TutorialMode", holder);
-        var tutorialTeller = StoryTeller(tutorialMode.transform);
-        tutorialTeller.SetActive(false);
-        tutorialMode.AddComponent<TutorialController>().storyTeller = tutorialTeller.GetComponent<StoryTeller>();
+        tutorialMode = TutorialPrefab.Build(holder);
     }
 
-    // A dialogue box; a tap on its listener calls StoryTeller.ListenerClick.
-    static GameObject StoryTeller(Transform parent)
+    // The dialogue box of story mode; a tap on its listener calls StoryTeller.ListenerClick.
+    GameObject StoryTeller()
     {
-        var go = UI("StoryTeller", parent);
+        var go = UI("StoryTeller", holder);
         var teller = go.AddComponent<StoryTeller>();
         teller.characterImage = AddUI<Image>("Character", go.transform);
         teller.characterName = Text("Name", go.transform);
