@@ -31,6 +31,14 @@ public class CloudOnceManager : MonoBehaviour
         Cloud.OnSignedInChanged += OnPlayerSwitch;
     }
 
+    private void OnDestroy()
+    {
+        // Cloud's events are static: a menu left behind must not answer for the next one.
+        Cloud.OnNewCloudValues -= OnCloudLoad;
+        Cloud.OnSignInFailed -= OnSingInFail;
+        Cloud.OnSignedInChanged -= OnPlayerSwitch;
+    }
+
     private void OnSingInFail()
     {
         // Clearing the flag stops automatic sign-in on the next launch after a failure.
