@@ -382,7 +382,14 @@ namespace UnityEngine
             }
             if (typeof(ScriptableObject).IsAssignableFrom(t))
                 return e.ValueKind == JsonValueKind.String ? Load(e.GetString(), t) : CreateAsset(t, e);
-            if (typeof(Object).IsAssignableFrom(t)) return null;
+            if (typeof(Object).IsAssignableFrom(t))
+            {
+                // Art (a sprite, a clip...) named by the data is a blank placeholder of that name.
+                if (e.ValueKind != JsonValueKind.String) return null;
+                var art = (Object)Activator.CreateInstance(t, true);
+                art.name = e.GetString();
+                return art;
+            }
             var obj = Activator.CreateInstance(t, true);
             Fill(obj, e);
             return obj;
