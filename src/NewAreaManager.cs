@@ -47,9 +47,9 @@ public class NewAreaManager : MonoBehaviour
         float advanceTotal = this.advanceController.GetTotalAdvancedWithFormat() * 100;
 
         long advanceTotalLong = System.Convert.ToInt64(advanceTotal);
-        // number2 and number2Long are computed but never sent. The format depends on culture, so
-        // the "." may not match.
-        string number2 = string.Format("{0:0.0000}", advanceTotal);
+        // number2 and number2Long are computed but never sent. The format is culture-free, so the
+        // "." always matches.
+        string number2 = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.0000}", advanceTotal);
         long number2Long = long.Parse(number2.Replace(".", string.Empty));
 
 

@@ -1,7 +1,9 @@
 using System;
 using System.IO;
+using CloudOnce;
 using CloudOnce.Internal;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -17,7 +19,31 @@ public abstract class GameTest : IDisposable
         DataManager.ClearCache();
         Scenes.RegisterAll();
         Time.timeScale = 1;
+        NewStart();
     }
 
     public void Dispose() => File.Delete(prefsFile);
+
+    /// <summary>What a new start of the game has fresh, though it outlives a test here: the scripts' and stand-ins'
+    /// static state, and the values the data assets work out from the save (costs, locks), here a new player's.</summary>
+    static void NewStart()
+    {
+        MenuManager.goToMenu = -1;
+        UpgradeEngine.Instance.SetTutorial(false);
+        UpgradeEngine.Instance.FullCheckUpgradeLocked();
+        foreach (var ship in DataContainer.Instance.ships) ship.CalcularCostes();
+        foreach (var upgrade in DataContainer.Instance.hangarUpgrades) upgrade.Refrescar();
+        foreach (var attack in DataContainer.Instance.specialAttacks) attack.CalcularCostes();
+        SEngine.Instance.CalcularMaximoExperiencia();
+        DataManager.ClearCache(); // a test's save is read when first used
+        StandIn.QuitRequested = false;
+        Advertisement.NextResult = null;
+        foreach (var placement in new[] { "extraMoney", "extraUpgrade", "revive", "doubleReward", "video", "rewardedVideo" })
+            Advertisement.SetReady(placement, true);
+        Cloud.SignInFails = false;
+        SignOut();
+    }
+
+    /// <summary>Forgets the last sign-in, as quitting the game does.</summary>
+    protected static void SignOut() => typeof(Cloud).GetProperty(nameof(Cloud.IsSignedIn)).SetValue(null, false);
 }

@@ -75,7 +75,7 @@ public class GamePrefabs
             backgroundFx[i] = Fx("SpaceDustFX" + (i + 1));
             Obj("Particles", backgroundFx[i].transform).AddComponent<ParticleSystem>();
         }
-        backgrounds = new Material[8];
+        backgrounds = Materials("Background", 8);
 
         // Ships (upgrade 0) and the shield (upgrade 16).
         falcot = Levels(3, v => Falcot("Falcot" + v));

@@ -17,6 +17,7 @@ public static class GameScene
     public static void Build()
     {
         var p = new GamePrefabs(Prefabs());
+        RenderSettings.skybox = new Material { name = "Skybox" };
 
         // ---- cameras ----
         var camera = Add<Camera>("Main Camera");
@@ -321,7 +322,7 @@ public static class GameScene
         saGraphics.julks = p.julkModels;
 
         background.upgradeController = upgrades;
-        background.finalSkyboxs = new Material[4];
+        background.finalSkyboxs = Materials("FinalSkybox", 4);
         background.gradientesForBackgroundFX = new[] { new Gradient(), new Gradient() };
 
         // ---- game flow ----

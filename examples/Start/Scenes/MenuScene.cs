@@ -23,6 +23,7 @@ public static class MenuScene
     public static void Build()
     {
         Add<Camera>("Main Camera").tag = "MainCamera";
+        RenderSettings.skybox = new Material { name = "Skybox" };
         var prefabs = Prefabs();
         var canvas = UI("Canvas").transform;
         var gold = new Color(1f, 0.85f, 0f, 1f);
@@ -768,9 +769,6 @@ public static class MenuScene
     }
 
     // ---- blank art ----
-
-    static Material[] Materials(string name, int count)
-        => Enumerable.Range(1, count).Select(i => new Material { name = name + i }).ToArray();
 
     static AudioClip[] Clips(string name, int count)
         => Enumerable.Range(1, count).Select(i => new AudioClip { name = name + i }).ToArray();

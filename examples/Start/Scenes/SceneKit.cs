@@ -1,5 +1,6 @@
 // What a scene file holds, written in code: objects, their components and the inspector references.
 using System;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -44,6 +45,10 @@ public static class SceneKit
         holder.prefabHolder = true;
         return holder.transform;
     }
+
+    /// <summary>Blank materials standing for the art.</summary>
+    public static Material[] Materials(string name, int count)
+        => Enumerable.Range(1, count).Select(i => new Material { name = name + i }).ToArray();
 
     /// <summary>Sets an inspector field (public or [SerializeField], any access) by name.</summary>
     public static T Set<T>(T target, string field, object value)
