@@ -18,7 +18,9 @@ public class InitialTutorialTests : MenuTest
         Assert.Equal(1, PlayerPrefs.GetInt("PoliticaPrivacidadAceptada", 0));
         Assert.False(Shown("DialogGDPR"));
         Assert.Equal(PlayState.Playing, intro.state);
-        Run("frames 240");
+        Run("frames 230");
+        Assert.False(Shown("StoryTeller")); // the bubble waits for the end of the intro
+        Run("frames 20");
         Assert.StartsWith("Yeah! That is much better!", TextOf("Texto"));
         Run("call StoryTeller.ListenerClick");
         Assert.False(Shown("StoryTeller"));

@@ -40,6 +40,17 @@ public class PlayTests : MenuTest
         Assert.Equal("Game", StandIn.ActiveScene);
     }
 
+    [Fact] // M2, M9: back from the planets lands on the mode select, and back again on a working main menu
+    public void BackFromPlanetSelectReturnsThroughTheModeSelect()
+    {
+        OpenPlanetSelect();
+        Run("key escape", "frames 90");
+        Assert.True(Shown("GameModeSelect"));
+        Run("key escape", "frames 15", "call NavigationManager.MainGoToHangar", "frames 50");
+        Assert.False(Shown("GameModeSelect"));
+        Assert.True(Shown("HangarUI"));
+    }
+
     [Fact] // M9: planets unlock by area, levels one after the last completed
     public void LockedPlanetsAndLevelsDoNotStart()
     {

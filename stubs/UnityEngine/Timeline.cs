@@ -44,6 +44,7 @@ namespace UnityEngine.Playables
         // Length of the timeline in seconds, set by the scene builder.
         public double duration;
 
+        public event Action<PlayableDirector> played;
         public event Action<PlayableDirector> stopped;
 
         static int lastGraphId;
@@ -59,6 +60,7 @@ namespace UnityEngine.Playables
             graphId = ++lastGraphId;
             time = 0;
             speed = 1;
+            played?.Invoke(this);
         }
 
         public void Stop()

@@ -26,9 +26,11 @@ public static class InitialTutorialScene
         tutorial.initialTimeline = intro;
         tutorial.dialogGDPR = DialogGDPRPanel(canvas, true);
 
-        var storyTellerManager = Add<StoryTellerManager>("StoryTellerManager");
+        var storyTellerManager = Add<StoryTellerManager>("StoryTellerManager", null, false);
         storyTellerManager.storyTeller = StoryTellerPanel(canvas);
         storyTellerManager.playableDirector = intro;
+        // The intro's activation track: the bubble's timer starts with the intro.
+        intro.played += _ => storyTellerManager.gameObject.SetActive(true);
     }
 
     /// <summary>The story bubble prefab: portrait, name, line, narrator box and the tap listener; hidden until a

@@ -565,7 +565,7 @@ public static class MenuScene
         navigation.mainToOptionsDirector = Transition("MainToOptions", timelines, TransitionDuration, new[] { mainMenu }, new[] { optionsUI });
         navigation.optionsToMainDirector = Transition("OptionsToMain", timelines, TransitionDuration, new[] { optionsUI }, new[] { mainMenu });
         navigation.mainToPlanetSelectDirector = Transition("MainToPlanetSelect", timelines, PlanetTransitionDuration, new[] { mainMenu }, planetObjects);
-        navigation.planetSelectToMainDirector = Transition("PlanetSelectToMain", timelines, PlanetTransitionDuration, planetObjects, new[] { mainMenu });
+        navigation.planetSelectToMainDirector = Transition("PlanetSelectToMain", timelines, PlanetTransitionDuration, planetObjects, new[] { mainMenu, modeSelect });
         audio.menuAudioTimeline.transitionDirector = timelines.Cast<Transform>().Select(t => t.GetComponent<PlayableDirector>()).ToArray();
 
         navigation.adsManager = ads;
