@@ -41,13 +41,6 @@ public abstract class GameRun : GameTest, IDisposable
     /// <summary>How many lines the stand-ins printed that start with the given text.</summary>
     protected int Printed(string start) => Output.Split('\n').Count(l => l.StartsWith(start));
 
-    protected static void Run(params string[] lines)
-    {
-        foreach (var line in lines) Program.Run(line);
-    }
-
-    protected static T Get<T>() where T : Object => Object.FindObjectOfType<T>();
-
     protected static GameController Game => Get<GameController>();
     protected static PlayerController Fleet => Get<PlayerController>();
 
@@ -117,7 +110,4 @@ public abstract class GameRun : GameTest, IDisposable
         ((UnityEngine.EventSystems.IPointerClickHandler)button).OnPointerClick(null);
         Run("frames 1");
     }
-
-    protected static string TextOf(string name)
-        => Object.FindObjectsOfType<UnityEngine.UI.Text>().First(t => t.name == name).text;
 }

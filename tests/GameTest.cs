@@ -1,9 +1,12 @@
 using System;
 using System.IO;
+using System.Linq;
 using CloudOnce;
 using CloudOnce.Internal;
 using UnityEngine;
 using UnityEngine.Advertisements;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -43,6 +46,15 @@ public abstract class GameTest : IDisposable
         Cloud.SignInFails = false;
         SignOut();
     }
+
+    /// <summary>The player's input lines, as the start reads them.</summary>
+    protected static void Run(params string[] lines)
+    {
+        foreach (var line in lines) Program.Run(line);
+    }
+
+    protected static T Get<T>() where T : Object => Object.FindObjectOfType<T>();
+    protected static string TextOf(string name) => Object.FindObjectsOfType<Text>().FirstOrDefault(t => t.name == name)?.text;
 
     /// <summary>Forgets the last sign-in, as quitting the game does.</summary>
     protected static void SignOut() => typeof(Cloud).GetProperty(nameof(Cloud.IsSignedIn)).SetValue(null, false);

@@ -25,14 +25,7 @@ public abstract class MenuTest : GameTest
         Run("call NavigationManager.MainGoToHangar", "frames 50");
     }
 
-    protected static void Run(params string[] lines)
-    {
-        foreach (var line in lines) Program.Run(line);
-    }
-
-    protected static T Get<T>() where T : Object => Object.FindObjectOfType<T>();
     protected static bool Shown(string name) => Object.FindObjectsOfType<Transform>().Any(t => t.name == name);
-    protected static string TextOf(string name) => Object.FindObjectsOfType<Text>().FirstOrDefault(t => t.name == name)?.text;
     protected static void Press(Button button) => ((IPointerClickHandler)button).OnPointerClick(null);
 }
 
