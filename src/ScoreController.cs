@@ -14,7 +14,7 @@ public class ScoreController : MonoBehaviour
 
     public Text puntuacionTxt;
     public Text enemigosMuertosTxt;
-    // Indice = tipo del enemigo; los de tipo -1 solo cuentan en el total.
+    // Index = enemy type; kills of type -1 only count in the total.
     public Text[] enemigosMuertosTipoTxt;
     public Text monedasTxt;
     public Text capsulasTxt;
