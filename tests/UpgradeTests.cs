@@ -38,6 +38,17 @@ public class UpgradeTests : MenuTest
         Assert.StartsWith("2/26", TextOf("Level"));
     }
 
+    [Fact] // M7: the upgrades screen's own restyle (id 21) swaps in the improved labels from level 5
+    public void UpgradesScreenShowsTheImprovedLabelsFromLevelFive()
+    {
+        PlayerPrefs.SetInt("CloudOnce_UpgradeCloud21", 5);
+        PlayerPrefs.SetInt("CloudOnce_UpgradeCloudSelected21", 5);
+        OpenUpgrades(points: 0);
+
+        Assert.False(Shown("ListLabel"));
+        Assert.True(Shown("ListLabelPro"));
+    }
+
     [Fact] // M7: "Modes" (id 17) depends on "Main menu"
     public void LockedUpgradeOpensOnceItsDependencyIsBought()
     {
