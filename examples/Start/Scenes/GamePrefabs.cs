@@ -2,7 +2,6 @@
 // instantiate. A list picked by an upgrade's selected level holds one template per level (up to the
 // upgrade's maxLevel); the art is blank, so models and effects are plain objects.
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using static SceneKit;
 
@@ -499,26 +498,11 @@ public class GamePrefabs
 
     void BuildModes()
     {
-        storyTeller = StoryTeller();
+        storyTeller = InitialTutorialScene.StoryTellerPanel(holder, true).gameObject;
         newAreasMode = Obj("NewAreasMode", holder);
         newAreasMode.AddComponent<NewAreaManager>();
         historyMode = Obj("HistoryMode", holder);
         historyMode.AddComponent<HistoryManager>().storyTellerGO = storyTeller;
         tutorialMode = TutorialPrefab.Build(holder);
-    }
-
-    // The dialogue box of story mode; a tap on its listener calls StoryTeller.ListenerClick.
-    GameObject StoryTeller()
-    {
-        var go = UI("StoryTeller", holder);
-        var teller = go.AddComponent<StoryTeller>();
-        teller.characterImage = AddUI<Image>("Character", go.transform);
-        teller.characterName = Text("Name", go.transform);
-        teller.texto = Text("Text", go.transform);
-        teller.narratorGO = UI("Narrator", go.transform, false);
-        teller.narratorText = Text("NarratorText", teller.narratorGO.transform);
-        teller.listenerGO = UI("Listener", go.transform, false);
-        teller.listenerGO.AddComponent<EventTrigger>();
-        return go;
     }
 }

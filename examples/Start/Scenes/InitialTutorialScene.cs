@@ -34,10 +34,10 @@ public static class InitialTutorialScene
     }
 
     /// <summary>The story bubble prefab: portrait, name, line, narrator box and the tap listener; hidden until a
-    /// script shows it.</summary>
-    public static StoryTeller StoryTellerPanel(Transform parent)
+    /// script shows it, unless the prefab itself is what a script shows.</summary>
+    public static StoryTeller StoryTellerPanel(Transform parent, bool active = false)
     {
-        var teller = AddUI<StoryTeller>("StoryTeller", parent, false);
+        var teller = AddUI<StoryTeller>("StoryTeller", parent, active);
         var panel = teller.transform;
         teller.gameObject.AddComponent<CanvasGroup>();
         teller.gameObject.AddComponent<Animator>();

@@ -243,12 +243,12 @@ public static class MenuScene
         var fleetImproves = UI("FleetImproves", hangarUI.transform, false);
         var fleetList = fleetImproves.AddComponent<HangarUpgradesLV>();
         fleetList.contentPanel = UI("Content", fleetImproves.transform).transform;
-        fleetList.buttonObjectPool = Pool("HangarUpgradePool", pools, HangarUpgradeRow(prefabs));
+        fleetList.buttonObjectPool = Pool("HangarUpgradePool", pools, ListRow<HangarUpgradesAdapter>("HangarUpgradeRow", prefabs));
         fleetList.toastManager = toast;
         var specialImproves = UI("SpecialAttacksImproves", hangarUI.transform, false);
         var specialList = specialImproves.AddComponent<SpecialAttacksLV>();
         specialList.contentPanel = UI("Content", specialImproves.transform).transform;
-        specialList.buttonObjectPool = Pool("SpecialAttackPool", pools, SpecialAttackRow(prefabs));
+        specialList.buttonObjectPool = Pool("SpecialAttackPool", pools, ListRow<SpecialAttacksAdapter>("SpecialAttackRow", prefabs));
         specialList.toastManager = toast;
         var hangarList = hangarUI.AddComponent<HangarListUpgrade>();
         hangarList.saLV = specialList;
@@ -731,30 +731,19 @@ public static class MenuScene
         return line.gameObject;
     }
 
-    // Row layout the list restyler expects: the row image, the buy button as the second image, the price last.
-    static GameObject HangarUpgradeRow(Transform prefabs)
+    // A row of the fleet or special attack list, in the layout the list restyler expects: the row image, the buy
+    // button as the second image, the price last. Both adapters name their fields alike.
+    static GameObject ListRow<T>(string name, Transform prefabs) where T : Component
     {
-        var row = AddUI<HangarUpgradesAdapter>("HangarUpgradeRow", prefabs);
+        var row = AddUI<T>(name, prefabs);
         row.gameObject.AddComponent<Image>();
-        row.titleText = Text("Title", row.transform);
-        row.descripcionTxt = Text("Description", row.transform);
-        row.levelTxt = Text("Level", row.transform);
-        row.bloqueado = UI("Locked", row.transform, false);
-        row.bloqueadoTxt = Text("LockedText", row.bloqueado.transform);
-        row.precioTxt = Text("Price", AddUI<Image>("BuyButton", row.transform).transform);
-        return row.gameObject;
-    }
-
-    static GameObject SpecialAttackRow(Transform prefabs)
-    {
-        var row = AddUI<SpecialAttacksAdapter>("SpecialAttackRow", prefabs);
-        row.gameObject.AddComponent<Image>();
-        row.titleText = Text("Title", row.transform);
-        row.descripcionTxt = Text("Description", row.transform);
-        row.levelTxt = Text("Level", row.transform);
-        row.bloqueado = UI("Locked", row.transform, false);
-        row.bloqueadoTxt = Text("LockedText", row.bloqueado.transform);
-        row.precioTxt = Text("Price", AddUI<Image>("BuyButton", row.transform).transform);
+        Set(row, "titleText", Text("Title", row.transform));
+        Set(row, "descripcionTxt", Text("Description", row.transform));
+        Set(row, "levelTxt", Text("Level", row.transform));
+        var locked = UI("Locked", row.transform, false);
+        Set(row, "bloqueado", locked);
+        Set(row, "bloqueadoTxt", Text("LockedText", locked.transform));
+        Set(row, "precioTxt", Text("Price", AddUI<Image>("BuyButton", row.transform).transform));
         return row.gameObject;
     }
 
