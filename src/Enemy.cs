@@ -44,6 +44,11 @@ public class Enemy : GenericEnemy
 
     public override void Die()
     {
+        // A second Die in the same frame (ColisionJugador) must not record the kill again.
+        if (isDead)
+        {
+            return;
+        }
         base.Die();
         // The kill is reported by tipo, which is -1 unless a subclass sets it.
         gameController.EnemigoMuerto(tipo);

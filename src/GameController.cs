@@ -396,11 +396,11 @@ public class GameController : MonoBehaviour
         {
             Handheld.Vibrate();
         }
-        // Time is set to 1 because the end can begin during a pause from the revive popup, and the
-        // wait below runs in scaled time.
+        // Time is set to 1 because the end can begin during a pause from the revive popup. The wait
+        // runs in real time, so a boss intro or special attack that stops time cannot hold the end.
         Time.timeScale = 1;
         playerController.shipsCanMove = false;
-        yield return new WaitForSeconds(secondsUntilEnd);
+        yield return new WaitForSecondsRealtime(secondsUntilEnd);
         AcabarJuego();
     }
 }

@@ -22,6 +22,7 @@ public class ScoreController : MonoBehaviour
     public Text dineroTxt;
     public Text nivelTxt;
     public Slider experienciaSlider;
+    public AudioSource levelUpAS;
 
     private int experienciaGanada;
     private bool gameWinned;
@@ -43,7 +44,12 @@ public class ScoreController : MonoBehaviour
 
     private void PonerPuntuaciones()
     {
+        int nivelAnterior = SEngine.Instance.GetLevel();
         gameController.DarExperiencia();
+        if (SEngine.Instance.GetLevel() > nivelAnterior)
+        {
+            levelUpAS.Play();
+        }
         gameController.DarDinero();
         LeaderboardController.AddTotalEnemeiesScore(gameController.enemigosMuertosTipo.Count);
 

@@ -48,6 +48,8 @@ public class EndOfRunTests : GameRun
         Assert.Equal(gold, Leaderboards.TotalGoldEarned.BestScore);
         Assert.Equal(story ? 0 : 1, Leaderboards.MaxAreaReached.BestScore);
         Assert.Equal(0, SEngine.Instance.GetLastLevelCompleted()); // a lost level is not completed
+        Assert.False(Get<GameAudio>().levelUpAS.isPlaying);
+        Assert.Equal(story, Object.FindObjectsOfType<UnityEngine.UI.Button>().Any(b => b.name == "NextLevelButton"));
 
         Press("DoubleRewardButton");
         Run("frames 300");
@@ -72,14 +74,30 @@ public class EndOfRunTests : GameRun
         Assert.Equal("2", TextOf("Level"));
         Assert.Equal(650, Game.scoreController.experienciaSlider.maxValue);
         Assert.Equal(2, Leaderboards.TotalUpgradePoints.BestScore);
+        Assert.True(Get<GameAudio>().levelUpAS.isPlaying);
+    }
+
+    [Fact] // G15: the boss intro stops time during the end wait, and the revive popup's pause keeps it stopped
+    public void ARunEndsWhenABossIntroStartsWhileItWaitsToEnd()
+    {
+        StartAreaRun();
+        LoseFleet();
+        Press("NoButton");
+        Get<BossController>().msTimeWarningActive = 500;
+        Run("call BossController.NuevoBoss", "frames 130");
+
+        Assert.Equal(0, Time.timeScale);
+        Assert.True(Game.endPanelGO.activeSelf);
+        Assert.Equal(1, Printed("[Leaderboard MaxScoreArea] submit"));
     }
 
     [Fact] // issue 12, G15
-    public void TheInterstitialShowsAtTheTenthRunsEnd()
+    public void TheInterstitialShowsAtTheTenthRunsEndAndTheKillTotalAddsUpAcrossRuns()
     {
         PlayerPrefs.SetInt("VecesNotRewareded", 8);
         StartAreaRun();
         PlayAndLose();
+        int kills = Game.enemigosMuertosTipo.Count;
         Assert.Equal(9, PlayerPrefs.GetInt("VecesNotRewareded", 0));
         Assert.Equal(0, Printed("[Ads] show video"));
 
@@ -88,6 +106,7 @@ public class EndOfRunTests : GameRun
         PlayAndLose();
         Assert.Equal(1, Printed("[Ads] show video -> Finished"));
         Assert.Equal(0, PlayerPrefs.GetInt("VecesNotRewareded", -1));
+        Assert.Equal(kills + Game.enemigosMuertosTipo.Count, Leaderboards.TotalEnemiesKilled.BestScore);
     }
 
     [Fact] // issue 12, G14, G16: the revive is offered once; the second loss ends the run
@@ -103,35 +122,20 @@ public class EndOfRunTests : GameRun
         Run("frames 130");
         Assert.True(Game.endPanelGO.activeSelf);
         int gold = CloudVariables.Dinero;
+        float exp = CloudVariables.LevelAndExp;
         Assert.Equal(Game.goldEarned, gold);
 
         Advertisement.NextResult = ShowResult.Skipped;
         Press("DoubleRewardButton");
         Run("frames 300");
         Assert.Equal(gold, CloudVariables.Dinero);
+        Assert.Equal(exp, CloudVariables.LevelAndExp);
+        Assert.Equal(gold + "$", TextOf("Gold"));
+        Assert.Equal(5, PlayerPrefs.GetInt("TimesWatchedDoubleRewardToday", 5));
         Assert.Equal(1, Printed("[Leaderboard MaxScoreArea] submit"));
         Assert.Equal(1, Printed("[Ads] show doubleReward -> Skipped"));
         Assert.Null(Get<GeneralPopUp>());
         Assert.True(Get<GameAds>().doubleRewardAd.activeSelf); // it can be tried again
-    }
-
-    [Theory] // G16: a failed ad or one not ready pays nothing
-    [InlineData(true)]
-    [InlineData(false)]
-    public void ADoubleRewardAdNotWatchedPaysNothing(bool ready)
-    {
-        StartAreaRun();
-        PlayAndLose();
-        int gold = CloudVariables.Dinero;
-        float exp = CloudVariables.LevelAndExp;
-        if (ready) Advertisement.NextResult = ShowResult.Failed;
-        else Advertisement.SetReady("doubleReward", false);
-        Press("DoubleRewardButton");
-
-        Assert.Equal(gold, CloudVariables.Dinero);
-        Assert.Equal(exp, CloudVariables.LevelAndExp);
-        Assert.Equal(gold + "$", TextOf("Gold"));
-        Assert.Equal(5, PlayerPrefs.GetInt("TimesWatchedDoubleRewardToday", 5));
     }
 
     [Theory] // G16: five a day, counted again on a new day

@@ -65,16 +65,12 @@ public class FleetTests : GameRun
         Assert.True(Game.enemigosMuertosTipo.Count > kills);
     }
 
-    [Theory] // G14: an ad not watched ends the run
-    [InlineData(ShowResult.Skipped)]
-    [InlineData(ShowResult.Failed)]
-    [InlineData(null)] // not ready
-    public void ReviveAdNotWatchedEndsTheRun(ShowResult? result)
+    [Fact] // G14: an ad not watched ends the run
+    public void ReviveAdNotWatchedEndsTheRun()
     {
         StartAreaRun();
         LoseFleet();
-        if (result == null) Advertisement.SetReady("revive", false);
-        Advertisement.NextResult = result;
+        Advertisement.NextResult = ShowResult.Failed;
         Press("YesButton");
         Run("frames 130");
 

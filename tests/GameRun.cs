@@ -98,6 +98,7 @@ public abstract class GameRun : GameTest, IDisposable
         Run("tap 0 -4");
         RunUntil(() => Get<SpecialAttackController>().isActive, 120);
         Assert.Equal(0, Time.timeScale);
+        Assert.True(Get<SpecialAttackController>().specialAttackUI.activeInHierarchy); // the banner with the attack's name
         RunUntil(() => Get<QuitSATutorial>() != null, 300);
     }
 

@@ -107,6 +107,7 @@ public class MenuTests : MenuTest
     {
         StartMenu(tutorialEcho: 2);
         Assert.StartsWith("Welcome", TextOf("Texto"));
+        Assert.True(Shown("Listener")); // the bubble takes the taps
         var buttons = new[] { "UpgradesButton", "HangarButton", "PlayButton" }
             .Select(name => Object.FindObjectsOfType<Transform>().First(t => t.name == name)).ToArray();
 

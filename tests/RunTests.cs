@@ -54,6 +54,19 @@ public class RunTests : GameRun
         RunUntil(() => Object.FindObjectsOfType<Drop>().Length > 0, 1500);
     }
 
+    [Fact] // G5: an enemy shot down as it hits the shield dies twice in that frame
+    public void AKillIsRecordedOnceWhenTheEnemyAlsoHitsTheFleet()
+    {
+        StartAreaRun();
+        Enemy Near() => Object.FindObjectsOfType<Enemy>().FirstOrDefault(e => e.transform.position.z <= 30);
+        RunUntil(() => Near() != null, 1500);
+        int kills = Game.enemigosMuertosTipo.Count;
+        var enemy = Near();
+        enemy.OnTakeDamage(9999999f);
+        enemy.ColisionJugador();
+        Assert.Equal(kills + 1, Game.enemigosMuertosTipo.Count);
+    }
+
     [Fact] // G6: the drops lie where the enemies died; the fleet is steered onto each of them
     public void DropsTouchedByTheFleetAreCollected()
     {

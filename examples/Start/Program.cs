@@ -34,7 +34,7 @@ public static class Program
         }
     }
 
-    /// <summary>Presses the button or timeline signal wired to a public handler of the scene's active instance.</summary>
+    /// <summary>Calls a public handler on the scene's first active instance of the type, as a button or timeline signal would.</summary>
     public static void Call(string target, string[] args)
     {
         var dot = target.LastIndexOf('.');

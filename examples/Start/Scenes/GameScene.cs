@@ -203,7 +203,7 @@ public static class GameScene
             Btn("MenuButton", end.transform, "Menu", game.GoMenu),
             Btn("HangarButton", end.transform, "Hangar", game.GoHangar),
             Btn("PlayAgainButton", end.transform, "Play again", game.PlayAgain),
-            Btn("NextLevelButton", end.transform, "Next level", game.NextHistoryLevel),
+            Btn("NextLevelButton", score.historyScoreGO.transform, "Next level", game.NextHistoryLevel),
             Btn("DoubleRewardButton", end.transform, "Double reward", gameAds.ShowDoubleRewardAd),
         };
         endUI.allBtns = System.Array.ConvertAll(endButtons, b => b.GetComponent<Image>());
@@ -358,6 +358,7 @@ public static class GameScene
         timelines.playableDirectors = new[] { introTL, bossTL, bombTL, laserTL, gunShipTL, julkTL };
 
         score.gameController = game;
+        score.levelUpAS = audio.levelUpAS;
 
         gameAds.generalPopUp = generalPopUp;
         gameAds.gameController = game;
@@ -484,7 +485,7 @@ public static class GameScene
         specialAttacks.gameController = game;
 
         var sa = specialAttacks.transform;
-        var bomb = SA<SABombController>("Bomb", sa, SpecialAttackController.PowerUpType.TIPO_BOMB, player, saUI, p.bombTutorial);
+        var bomb = SA<SABombController>("Bomb", sa, SpecialAttackController.PowerUpType.TIPO_BOMB, player, saUI, p.bombTutorial, bombTL, saPanel);
         bomb.enemyController = enemies;
         bomb.bossController = bosses;
         bomb.gameAudio = audio;
@@ -493,7 +494,7 @@ public static class GameScene
         bomb.bombPrefab = p.bomb;
         bomb.shipGO = Obj("BombShip", null, false);
 
-        var laser = SA<SALaserController>("Laser", sa, SpecialAttackController.PowerUpType.TIPO_RAY, player, saUI, p.laserTutorial);
+        var laser = SA<SALaserController>("Laser", sa, SpecialAttackController.PowerUpType.TIPO_RAY, player, saUI, p.laserTutorial, laserTL, saPanel);
         laser.laserDirector = laserTL;
         laser.gameAudio = audio;
         laser.sAGraphicUpgrade = saGraphics;
@@ -510,12 +511,12 @@ public static class GameScene
             laser.lineas.Add(saLaser);
         }
 
-        var gunShip = SA<SAGunShipController>("GunShip", sa, SpecialAttackController.PowerUpType.TIPO_GUNSHIP, player, saUI, p.gunShipTutorial);
+        var gunShip = SA<SAGunShipController>("GunShip", sa, SpecialAttackController.PowerUpType.TIPO_GUNSHIP, player, saUI, p.gunShipTutorial, gunShipTL, saPanel);
         gunShip.shipBase = Obj("GunShip", null, false);
         gunShip.playableDirector = gunShipTL;
         gunShip.shootVelocity = 20f;
 
-        var julk = SA<SAJulkController>("Runner", sa, SpecialAttackController.PowerUpType.TIPO_JULK, player, saUI, p.julkTutorial);
+        var julk = SA<SAJulkController>("Runner", sa, SpecialAttackController.PowerUpType.TIPO_JULK, player, saUI, p.julkTutorial, julkTL, saPanel);
         var runner = Obj("Runner", null, false);
         runner.transform.position = new Vector3(0, 0, -20);
         runner.AddComponent<SphereCollider>().radius = 2f;
@@ -567,8 +568,11 @@ public static class GameScene
     }
 
     static T SA<T>(string name, Transform parent, SpecialAttackController.PowerUpType tipo, PlayerController player,
-                   SpecialAttackUIUpgrade ui, GameObject tutorial) where T : SATemplateController
+                   SpecialAttackUIUpgrade ui, GameObject tutorial, PlayableDirector intro, GameObject banner) where T : SATemplateController
     {
+        // The intro's activation track: the banner with the attack's name shows while the intro plays.
+        intro.played += _ => banner.SetActive(true);
+        intro.stopped += _ => banner.SetActive(false);
         var controller = Add<T>(name, parent);
         controller.tipo = tipo;
         controller.playerController = player;

@@ -529,6 +529,8 @@ public static class MenuScene
 
         // ---- the menu tour's story bubble; it draws above everything ----
         var storyTeller = InitialTutorialScene.StoryTellerPanel(canvas);
+        // The tour shows its lines with SetActive/SetText alone, so the listener is on from the start.
+        storyTeller.startWithListenerON = true;
         storyManager.storyTeller = storyTeller;
         storyManager.resaltarGO = highlight;
         storyManager.playBtnGO = play.image.gameObject;
