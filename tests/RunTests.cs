@@ -149,6 +149,7 @@ public class RunTests : GameRun
         Assert.Equal(0, Time.timeScale); // the boss intro
         Assert.Equal(bosses.GetActiveBoss().nombre, TextOf("Name"));
         RunUntil(() => bosses.GetActiveBoss() == null, 2000);
+        Assert.Null(TextOf("Name")); // shown with the intro only
 
         RunUntil(() => TextOf("AreaIndicator") == "Area 2", 600);
         Assert.Equal(2, CloudOnce.CloudVariables.Area);

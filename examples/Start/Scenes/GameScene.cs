@@ -137,7 +137,10 @@ public static class GameScene
         warningUI.warningText = Text("WarningText", warning.transform, "WARNING");
         warningUI.bandasImg = new[] { AddUI<RawImage>("BandTop", warning.transform), AddUI<RawImage>("BandBottom", warning.transform) };
 
-        var bossName = UI("BossName", c);
+        // The boss intro's activation track: the boss's name shows while the intro plays.
+        var bossName = UI("BossName", c, false);
+        bossTL.played += _ => bossName.SetActive(true);
+        bossTL.stopped += _ => bossName.SetActive(false);
         var bossNameUI = bossName.AddComponent<BossNameUiUpgrade>();
         bossNameUI.particlesSystems = new GameObject[9];
         for (int i = 0; i < 9; i++) bossNameUI.particlesSystems[i] = UI("Particles" + (i + 1), bossName.transform, false);
