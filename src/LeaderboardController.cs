@@ -72,8 +72,8 @@ public class LeaderboardController : MonoBehaviour
             currentScore += score;
             PlayerPrefs.SetString("interalCacheForImages", Utils.Base64Encode(currentScore.ToString()));
             PlayerPrefs.Save();
-            // The leaderboard gets the amount from this run, while the stored total gets the sum.
-            CloudOnce.Leaderboards.TotalGoldEarned.SubmitScore(score);
+            // The leaderboard gets the stored sum, as the enemies-killed total does.
+            CloudOnce.Leaderboards.TotalGoldEarned.SubmitScore(currentScore);
         }
         catch
         {

@@ -92,7 +92,7 @@ public class EndOfRunTests : GameRun
     }
 
     [Fact] // issue 12, G15
-    public void TheInterstitialShowsAtTheTenthRunsEndAndTheKillTotalAddsUpAcrossRuns()
+    public void TheInterstitialShowsAtTheTenthRunsEndAndTheKillAndGoldTotalsAddUpAcrossRuns()
     {
         PlayerPrefs.SetInt("VecesNotRewareded", 8);
         StartAreaRun();
@@ -107,6 +107,7 @@ public class EndOfRunTests : GameRun
         Assert.Equal(1, Printed("[Ads] show video -> Finished"));
         Assert.Equal(0, PlayerPrefs.GetInt("VecesNotRewareded", -1));
         Assert.Equal(kills + Game.enemigosMuertosTipo.Count, Leaderboards.TotalEnemiesKilled.BestScore);
+        Assert.Equal(CloudVariables.Dinero, Leaderboards.TotalGoldEarned.BestScore);
     }
 
     [Fact] // issue 12, G14, G16: the revive is offered once; the second loss ends the run

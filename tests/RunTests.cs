@@ -114,7 +114,7 @@ public class RunTests : GameRun
         Assert.Equal("special attack <size=180>bomb</size>", Get<SpecialAttackUIUpgrade>().specialAttackTxt.text);
         Assert.Equal(0, Time.timeScale);
 
-        Run("call QuitSATutorial.QuitTutorial");
+        Press("OkButton"); // the first-use overlay's
         Assert.Equal(1, Time.timeScale);
         Assert.Equal(1, PlayerPrefs.GetInt("IsFirstTimeThisSaPlayTIPO_BOMB", 0));
         int kills = Game.enemigosMuertosTipo.Count;

@@ -302,6 +302,7 @@ namespace UnityEngine
             if (v.GetType().IsValueType) return v;
             var clone = Activator.CreateInstance(v.GetType(), true);
             CopyFields(v, clone, map);
+            if (v is UnityEngine.Events.UnityEvent e) e.CopyListeners((UnityEngine.Events.UnityEvent)clone, map);
             return clone;
         }
 

@@ -1,5 +1,5 @@
 // Stand-in for Unity's UnityEngine.Events (UnityAction, UnityEvent): plain listener lists, invoked in order.
-// Listeners are runtime-only ([NonSerialized]), so a cloned object's events start empty.
+// A cloned object's events keep only the listeners on objects, as the inspector wires them (see CopyListeners).
 using System;
 using System.Collections.Generic;
 
@@ -24,6 +24,16 @@ namespace UnityEngine.Events
             if (listeners == null) return;
             // A copy, so a listener may add or remove listeners while the event runs.
             foreach (UnityAction call in listeners.ToArray()) call?.Invoke();
+        }
+
+        // Instantiate's part: a listener on an object of the cloned hierarchy moves to that object's copy.
+        internal void CopyListeners(UnityEvent to, IDictionary<Object, Object> map)
+        {
+            if (listeners == null) return;
+            foreach (var call in listeners)
+                if (call.Target is Object target)
+                    to.AddListener(map.TryGetValue(target, out var copy)
+                        ? (UnityAction)Delegate.CreateDelegate(typeof(UnityAction), copy, call.Method) : call);
         }
     }
 

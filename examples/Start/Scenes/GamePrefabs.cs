@@ -486,9 +486,10 @@ public class GamePrefabs
     GameObject SATutorial(string name)
     {
         var go = UI(name, holder);
-        go.AddComponent<QuitSATutorial>();
+        var quit = go.AddComponent<QuitSATutorial>();
         Text("Text", go.transform, "Touch the screen to use the special attack");
         var ok = AddUI<Button>("OkButton", go.transform);
+        ok.onClick.AddListener(quit.QuitTutorial);
         ok.gameObject.AddComponent<Image>();
         Text("Text", ok.transform, "Ok");
         return go;
