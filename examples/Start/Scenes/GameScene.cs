@@ -137,10 +137,9 @@ public static class GameScene
         warningUI.warningText = Text("WarningText", warning.transform, "WARNING");
         warningUI.bandasImg = new[] { AddUI<RawImage>("BandTop", warning.transform), AddUI<RawImage>("BandBottom", warning.transform) };
 
-        // The boss intro's activation track: the boss's name shows while the intro plays.
+        // The boss's name shows while the boss intro plays.
         var bossName = UI("BossName", c, false);
-        bossTL.played += _ => bossName.SetActive(true);
-        bossTL.stopped += _ => bossName.SetActive(false);
+        ActivationTrack(bossTL, bossName);
         var bossNameUI = bossName.AddComponent<BossNameUiUpgrade>();
         bossNameUI.particlesSystems = new GameObject[9];
         for (int i = 0; i < 9; i++) bossNameUI.particlesSystems[i] = UI("Particles" + (i + 1), bossName.transform, false);
@@ -547,6 +546,13 @@ public static class GameScene
         return director;
     }
 
+    /// <summary>A timeline's activation track: the object is shown while the timeline plays.</summary>
+    static void ActivationTrack(PlayableDirector director, GameObject target)
+    {
+        director.played += _ => target.SetActive(true);
+        director.stopped += _ => target.SetActive(false);
+    }
+
     /// <summary>A button with its image and label; onClick is the handler the scene wires to it.</summary>
     static Button Btn(string name, Transform parent, string label, UnityAction onClick = null)
     {
@@ -573,9 +579,8 @@ public static class GameScene
     static T SA<T>(string name, Transform parent, SpecialAttackController.PowerUpType tipo, PlayerController player,
                    SpecialAttackUIUpgrade ui, GameObject tutorial, PlayableDirector intro, GameObject banner) where T : SATemplateController
     {
-        // The intro's activation track: the banner with the attack's name shows while the intro plays.
-        intro.played += _ => banner.SetActive(true);
-        intro.stopped += _ => banner.SetActive(false);
+        // The banner with the attack's name shows while the intro plays.
+        ActivationTrack(intro, banner);
         var controller = Add<T>(name, parent);
         controller.tipo = tipo;
         controller.playerController = player;
