@@ -83,6 +83,7 @@ public class EnemyController : MonoBehaviour {
 
     private Coroutine specialAttackCourutine;
     private Coroutine specialAttackCourutineNested;
+    private bool bossCheckPendiente = false;
 
     private int contEnemiesSpawned = 0;
 
@@ -250,6 +251,7 @@ public class EnemyController : MonoBehaviour {
     {
         spawnRoundsOfEnemies = false;
         bossReadyToSpawn = true;
+        bossCheckPendiente = true;
         StartCoroutine(CheckBossSpawn());
     }
     #endregion
@@ -356,9 +358,14 @@ public class EnemyController : MonoBehaviour {
         }
      
         // StopAllCoroutines also stops every other coroutine on this component, including
-        // regular-round spawners, the patrol marker blinker and CheckBossSpawn, so a pending boss
-        // check must be restarted by the caller.
+        // regular-round spawners, the patrol marker blinker and CheckBossSpawn; a pending boss
+        // check is started again, with the stopped round counted as spawned.
         StopAllCoroutines();
+        if (bossCheckPendiente)
+        {
+            RondaGenerada();
+            StartCoroutine(CheckBossSpawn());
+        }
     }
     public void DesactivarSpecialAttack()
     {
@@ -608,6 +615,7 @@ public class EnemyController : MonoBehaviour {
             if (listaEnemigosActivos.Count == 0 && rondaGenerada == true)
             {
                 acabado = true;
+                bossCheckPendiente = false;
                 if (OnBossReadyToSpawn != null)
                     OnBossReadyToSpawn();
             }

@@ -158,6 +158,24 @@ public class RunTests : GameRun
         Assert.InRange(Get<AdvanceController>().GetCurrentAdvance(), 1, 100);
     }
 
+    [Fact] // G10: the area's end comes in the special attack's intro, whose spawner stop also stops the boss check
+    public void ASpecialAttackBegunJustBeforeTheEndOfTheAreaIsFollowedByOneBoss()
+    {
+        SaveFleet("0|2|3|4"); // no Beamer: its beam is slow to run here
+        StartAreaRun();
+        var bosses = Get<BossController>();
+        RunUntil(() => Get<AdvanceController>().GetCurrentAdvance() > 4800, 6000);
+        Run("frames " + (4880 - Get<AdvanceController>().GetCurrentAdvance()), "call SpecialAttackController.ActivarSpecialAttack");
+        RunUntil(() => Get<QuitSATutorial>() != null, 300);
+        Press("OkButton");
+        RunUntil(() => Get<SpecialAttackUIUpgrade>().specialAttackTxt.text == "time is up! select your position", 2000);
+        Run("tap 0 -5");
+        RunUntil(() => bosses.GetActiveBoss() != null, 3000);
+        Assert.Single(Object.FindObjectsOfType<Boss>());
+        RunUntil(() => TextOf("AreaIndicator") == "Area 2", 3000);
+        Assert.Empty(Object.FindObjectsOfType<Boss>());
+    }
+
     [Fact] // G13
     public void PauseFreezesTheRunUntilResumed()
     {
