@@ -18,9 +18,9 @@ public class Asteroid : Enemy
   {
     base.Start();
 
-    // Type 1 default, so 26% of rolls (70..95) and 4% (96..99) pick colours; type 3 is never
+    // Type 0 default, so 26% of rolls (70..95) and 4% (96..99) pick colours; type 3 is never
     // chosen here.
-    tipoAsteroide = 1;
+    tipoAsteroide = 0;
     asteroidMaterial = gameObject.GetComponentInChildren<MeshRenderer>().material;
 
     int rand = Random.Range(0, 100);

@@ -216,14 +216,14 @@ public class BossController : MonoBehaviour
         switch (bossInUse)
         {
             case (int)BossType.BIG_BOSS:
-                // The ship model is instantiated as a child of the prefab asset's transform before
-                // the prefab itself is cloned, so the clone carries that model.
+                // The ship model is instantiated as a child of the spawned clone, so the prefab
+                // keeps no model between spawns.
                 GameObject bossShip = upgradeController.GetBigBosstShip();
-                Instantiate(bossShip, firstBossPrefab.transform);
 
                 bossComponent = Instantiate(firstBossPrefab,
                     new Vector3(0, 0, 50), firstBossPrefab.transform.rotation)
                 .GetComponent<Boss>();
+                Instantiate(bossShip, bossComponent.transform);
                 // Hard casts: the BIG_BOSS prefab must hold a BigBoss and the enemy projectile
                 // must be a StalkerProjectile, or this throws.
                 BigBoss bigBoss = (BigBoss)bossComponent;
@@ -232,27 +232,27 @@ public class BossController : MonoBehaviour
 
             case (int)BossType.EXECUTIONER:
                 GameObject bossShip2 = upgradeController.GetExecutionerShip();
-                Instantiate(bossShip2, secondBossPrefab.transform);
 
                 bossComponent = Instantiate(secondBossPrefab,
                     new Vector3(0, 0, 50), secondBossPrefab.transform.rotation)
                     .GetComponent<Boss>();
+                Instantiate(bossShip2, bossComponent.transform);
                 break;
             case (int)BossType.REAPER:
                 GameObject bossShip3 = upgradeController.GetReaperShip();
-                Instantiate(bossShip3, reaperPrefab.transform);
 
                 bossComponent = Instantiate(reaperPrefab,
                     new Vector3(0, 0, 50), reaperPrefab.transform.rotation)
                     .GetComponent<Boss>();
+                Instantiate(bossShip3, bossComponent.transform);
                 break;
             case (int)BossType.COWBOY:
                 GameObject bossShip4 = upgradeController.GetCowBoyShip();
-                Instantiate(bossShip4, cowboyPrefab.transform);
 
                 bossComponent = Instantiate(cowboyPrefab,
                     new Vector3(0, 0, 50), cowboyPrefab.transform.rotation)
                     .GetComponent<Boss>();
+                Instantiate(bossShip4, bossComponent.transform);
 
                 Cowboy cowboy = (Cowboy)bossComponent;
                 cowboy.projectil = (StalkerProjectile)enemyController.enemyProjectileFx;
@@ -260,11 +260,11 @@ public class BossController : MonoBehaviour
                 break;
             case (int)BossType.DESTROYER:
                 GameObject bossShip5 = upgradeController.GetDestroyerShip();
-                Instantiate(bossShip5, destroyerPrefab.transform);
 
                 bossComponent = Instantiate(destroyerPrefab,
                     new Vector3(0, 0, 50), destroyerPrefab.transform.rotation)
                     .GetComponent<Boss>();
+                Instantiate(bossShip5, bossComponent.transform);
                 break;
         }
         // If bossInUse is outside the enum range no case matches and bossComponent stays null

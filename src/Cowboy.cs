@@ -186,8 +186,9 @@ public class Cowboy : Boss
 
   public void NextAction()
   {
-    // Resets dash-lane memory and volley count so each action starts fresh.
+    // Resets dash-lane memory, dash count and volley count so each action starts fresh.
     lastSpeedUpDirection = -2;
+    countSpeedUp = 0;
     countLastSpeedUpDirection = 0;
     countShots = 0;
     shoot = false;

@@ -316,6 +316,8 @@ public class EnemyController : MonoBehaviour {
                     }
                 }
             }
+        } else {
+            this.contVeces = 0;
         }
         this.lasRoundIndex = waveIndex;
 

@@ -85,10 +85,10 @@ public class Energy : PlayerShip {
 	{
 		base.AumentarPotenciaPorFaltaDeNaves (navesVivas);
 		// Based on baseDamage and added cumulatively; e.g. 10 + 10*5/2 = 35 each call.
-		// currentDamage is not passed to the field again here.
 		float porcentage = baseDamage + baseDamage * 5f / navesVivas;
 		float danoaSumado = porcentage;
 		currentDamage += danoaSumado;
+		energyFieldWeapon.SetDamage (currentDamage);
 	}
 	public override void AumentarPotenciaPorMuerte(int navesVivas)
 	{
@@ -122,6 +122,7 @@ public class Energy : PlayerShip {
 	{
         base.ActivarArma();
         shouldWeaponBeActive = true;
+        isWeaponActive = true;
         ActivateEnergyWeapon();
     }
     public override void DesactivarArma()

@@ -43,8 +43,8 @@ public class Falcot : PlayerShip {
 		base.AumentarPotenciaPorFaltaDeNaves (navesVivas);
 		int porcentage = damage + damage * 5 / navesVivas;
 		int danoaSumado = porcentage;
-		// totalDamage changes here, but it is not passed to gun.SetDamage again.
 		totalDamage = baseDamage + danoaSumado;
+		gun.SetDamage (totalDamage);
 	}
 	public override void AumentarPotenciaPorMuerte(int navesVivas)
 	{

@@ -131,7 +131,7 @@ public class Foxter : PlayerShip
         }
 
         //Instanciamos los misiles
-        MissileProjectile shootScript = Instantiate(missilePrefab, startMissileTransform.position, startMissileTransform.rotation) as MissileProjectile;
+        MissileProjectile shootScript = Instantiate(missilePrefab, position, startMissileTransform.rotation) as MissileProjectile;
         shootScript.impactFX = projectilImpactFX;
         shootScript.gameAudio = gameAudio;
         shootScript.setTimeToDestroy(sUntilDestroyBullet);

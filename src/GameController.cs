@@ -303,8 +303,8 @@ public class GameController : MonoBehaviour
     }
     public void DesPausar()
     {
-        // Time stays frozen when the intro timeline was the only one playing. The intro is
-        // presumably expected to restore time itself through PutTimeScaleTo1.
+        // Time stays frozen when a timeline other than the intro was paused: the boss and special
+        // attack timelines play with time frozen and restore it through PutTimeScaleTo1 at their end.
         bool aux = true;
         gameAudio.DesmutearTodo();
         foreach (var item in pausedDirector)

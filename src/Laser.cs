@@ -112,7 +112,7 @@ public class Laser : Weapon
                 // The drawn beam is cut at the first masked hit.
                 line.SetPosition(1, transform.InverseTransformPoint(hit.point));
 
-                capsuleCollider.height = worldLaserPosition2.z - worldLaserPosition1.z;
+                capsuleCollider.height = hit.distance;
                 // Multiplying by -secondPoint.z puts the centre on the side the beam points. With
                 // secondPoint (0,0,1) and height 50, the centre is at z 25.
                 capsuleCollider.center = new Vector3(0, 0, -capsuleCollider.height / 2) * -secondPoint.z;

@@ -52,7 +52,7 @@ public class PlayerShip : MonoBehaviour
                 animator.SetInteger("Direccion", 0);
             }
 
-            if (transform.position != destinationToMove)
+            if (transform.position != destinationToMove - offSet)
             {
                 // Normally the step scales with frame time; speed 5 at 60 fps moves about 0.083
                 // units per frame.

@@ -44,6 +44,23 @@ public class FleetTests : GameRun
         Assert.False(Game.pauseGO.activeSelf);
     }
 
+    [Fact] // G7: a loss strengthens the ships left; the gun's and the energy field's hits grow with them
+    public void ALostShipRaisesTheDamageOfTheShipsLeft()
+    {
+        SaveFleet("0|3|2");
+        StartAreaRun();
+        var gun = Fleet.playerShips[0].GetComponent<Gun>();
+        var field = Fleet.playerShips[1].GetComponentsInChildren<EnergyField>(true)[0];
+        float gunDamage = Damage(gun), fieldDamage = Damage(field);
+        Run("tap 0 30");
+        RunUntil(() => Fleet.navesVivas == 2, 9000);
+        Assert.True(Damage(gun) > gunDamage);
+        Assert.True(Damage(field) > fieldDamage);
+    }
+
+    static float Damage(Weapon weapon) => System.Convert.ToSingle(weapon.GetType()
+        .GetField("damage", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(weapon));
+
     [Fact] // G14
     public void WatchingTheReviveAdBringsTheFleetBack()
     {

@@ -32,6 +32,17 @@ public class RunTests : GameRun
         Assert.Equal(Fleet.hpSlider.maxValue, Fleet.hpSlider.value);
     }
 
+    [Fact] // G3: the beam's trigger ends where the drawn beam is cut by the enemy it hits
+    public void TheBeamersTriggerEndsAtTheEnemyItHits()
+    {
+        SaveFleet("1");
+        StartAreaRun();
+        var laser = Fleet.playerShips[0].GetComponentsInChildren<Laser>(true)[0];
+        var line = laser.GetComponent<LineRenderer>();
+        for (int i = 0; i < 3000 && line.GetPosition(1).z >= laser.lenght; i++) Run("frames 1");
+        Assert.Equal(line.GetPosition(1).magnitude, laser.GetComponent<CapsuleCollider>().height, 3);
+    }
+
     [Fact] // G4
     public void WavesOfEnemiesComeDownTheFieldAndAttackTheFleet()
     {
@@ -143,9 +154,12 @@ public class RunTests : GameRun
         SaveFleet("0|2|3|4"); // no Beamer: its beam is slow to run here
         StartAreaRun();
         var bosses = Get<BossController>();
+        var prefabs = new[] { bosses.firstBossPrefab, bosses.secondBossPrefab, bosses.reaperPrefab, bosses.cowboyPrefab, bosses.destroyerPrefab };
+        var children = prefabs.Select(p => p.transform.childCount).ToArray();
         RunUntil(() => bosses.warningGO.activeSelf, 7000);
         Assert.Equal(5000, Get<AdvanceController>().GetCurrentAdvance());
         RunUntil(() => bosses.GetActiveBoss() != null, 200);
+        Assert.Equal(children, prefabs.Select(p => p.transform.childCount)); // the ship model goes to the spawned boss
         Assert.Equal(0, Time.timeScale); // the boss intro
         Assert.Equal(bosses.GetActiveBoss().nombre, TextOf("Name"));
         RunUntil(() => bosses.GetActiveBoss() == null, 2000);
@@ -174,6 +188,22 @@ public class RunTests : GameRun
         Assert.Single(Object.FindObjectsOfType<Boss>());
         RunUntil(() => TextOf("AreaIndicator") == "Area 2", 3000);
         Assert.Empty(Object.FindObjectsOfType<Boss>());
+    }
+
+    [Fact] // G10: the Cowboy's dash phase comes back after each volley
+    public void TheCowboyDashesAgainAfterItsVolley()
+    {
+        StartAreaRun();
+        Run("tap 24 -20", "frames 120"); // out of its way and its lanes
+        Fleet.SetInmune(true);
+        var bosses = Get<BossController>();
+        bosses.SetBoss(BossController.BossType.COWBOY);
+        bosses.SpawnearBoss(); // its "Test boss" entry
+        var cowboy = (Cowboy)bosses.GetActiveBoss();
+        RunUntil(() => cowboy.transform.position.z < 0, 6000); // a dash
+        RunUntil(() => cowboy.shoot, 6000); // a volley
+        RunUntil(() => !cowboy.shoot, 3000); // then out
+        RunUntil(() => cowboy.transform.position.z < 0, 3000); // and the dashes again
     }
 
     [Fact] // G13
@@ -215,6 +245,10 @@ public class RunTests : GameRun
         // area 8 and level 9 completed: (8 + 9) x 0.9, the easy start of progress 16
         Assert.Equal(15, Get<EnemyController>().GetEnemeyLevel());
         Assert.Equal(0.9f, Get<DifficultyController>().GetStartEasyMultipler(), 3);
+
+        Get<EnemyController>().SpawnearAsteroides(); // an asteroid wave: most show no colour and take a hit whole
+        Run("frames 120");
+        Assert.Contains(10f, Object.FindObjectsOfType<Asteroid>().Select(a => { float health = a.health; a.OnTakeDamage(10); return health - a.health; }));
     }
 
     [Fact] // G19
