@@ -26,9 +26,6 @@ public class SABombController : SATemplateController {
         GameObject shipModel = sAGraphicUpgrade.GetBombShipModel();
 
         Instantiate(shipModel, shipGO.transform);
-        // The model is added as a child of the prefab asset itself, so it appears on every bomb
-        // spawned later.
-        Instantiate(bombModel, bombPrefab.transform);
 
     }
 
@@ -80,6 +77,8 @@ public class SABombController : SATemplateController {
     {
         // Bombs spawn 15 units above the tapped point and then fall.
         Bomb bomb = Instantiate(bombPrefab, posicion + new Vector3(0,15,0),bombPrefab.transform.rotation).GetComponent<Bomb>();
+        // The model is added to each spawned bomb, not to the prefab.
+        Instantiate(bombModel, bomb.transform);
         bomb.SetControllers(enemyController, bossController, gameAudio);
         bomb.explosionPrefab = explosionFx;
         bomb.SetLevel(nivel);
