@@ -87,9 +87,8 @@ public class AdsManager : MonoBehaviour
 
         if (Advertisement.IsReady("rewardedVideo"))
         {
-            // Sets adType, while HandleShowResult switches on lastAdUsed, which this path leaves
-            // unchanged.
-            adType = AdType.notRewared;
+            // HandleShowResult switches on lastAdUsed, so an earlier reward is not granted again.
+            adType = lastAdUsed = AdType.notRewared;
             Advertisement.Show( options);
         }
         return adFinished;

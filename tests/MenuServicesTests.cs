@@ -73,6 +73,9 @@ public class MenuServicesTests : MenuTest
         Run("frames 15", "key escape", "frames 50", "call NavigationManager.MainGoToOptions", "frames 50", "call OptionManager.ExtraMoney");
         Assert.StartsWith("You can watch the next money ad in 01:59:", TextOf("ToastText"));
         Assert.Equal(320, CloudVariables.Dinero);
+
+        Run("call AdsManager.ShowNotRewarededAd"); // a later plain ad pays nothing
+        Assert.Equal(320, CloudVariables.Dinero);
     }
 
     [Theory] // M11: an ad that does not finish pays nothing and leaves the next one free to be shown
