@@ -4,7 +4,7 @@ using UnityEngine.Playables;
 
 /// <summary>
 /// Routes the hardware back button through a depth counter: -1 is the main menu, and depths 0, 1
-/// and 2 each hold a delegate that closes whatever was opened at that depth.
+/// and 2 each hold a delegate that closes whatever was opened at that depth; deeper ones share 2's.
 /// </summary>
 public class NavigationManager : MonoBehaviour
 {
@@ -129,7 +129,7 @@ public class NavigationManager : MonoBehaviour
                         backButton1();
                     backButtonState--;
                     break;
-                case 2:
+                default:
                     if (backButton2 != null)
                         backButton2();
                     backButtonState--;
@@ -139,8 +139,8 @@ public class NavigationManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Which delegate receives the close depends on the depth after the increment; at depth 3 or
-    /// more nothing is registered, yet the depth still rises.
+    /// Which delegate receives the close depends on the depth after the increment; depth 3 or more
+    /// registers it with depth 2's.
     /// </summary>
     public void OpenGeneralPopUpAds()
     {
@@ -153,7 +153,7 @@ public class NavigationManager : MonoBehaviour
             case 1:
                 backButton1 += CloseGeneeralPopUpAds;
                 break;
-            case 2:
+            default:
                 backButton2 += CloseGeneeralPopUpAds;
                 break;
         }
@@ -167,8 +167,8 @@ public class NavigationManager : MonoBehaviour
     {
         generalPopUp.OnOkButton -= Back;
         generalPopUp.OnNoButton -= Back;
-        // Back has already lowered backButtonState before calling this, so the delegate read here
-        // belongs to the level below the one it was added at.
+        // Back lowers backButtonState after calling this, so the depth read here is the one it was
+        // added at.
         switch (backButtonState)
         {
             case 0:
@@ -177,7 +177,7 @@ public class NavigationManager : MonoBehaviour
             case 1:
                 backButton1 -= CloseGeneeralPopUpAds;
                 break;
-            case 2:
+            default:
                 backButton2 -= CloseGeneeralPopUpAds;
                 break;
         }

@@ -102,6 +102,16 @@ public class MenuTests : MenuTest
         Assert.True(StandIn.QuitRequested);
     }
 
+    [Fact] // M2, M11: an ad's popup over the slot offer, one depth more, still closes
+    public void AdPopUpOverTheSlotOfferCloses()
+    {
+        OpenHangar();
+        Run("call NavigationManager.OpenShipSelector", "call HangarShipsManager.SetShipPosition 2",
+            "call AdsManager.ShowExtraMoneyrdedAd", "frames 5");
+        Press(Get<GeneralPopUp>().okButton);
+        Assert.False(Shown("GeneralPopUp"));
+    }
+
     [Fact] // M13
     public void MenuTourHighlightsTheButtonsThenEnds()
     {
