@@ -30,7 +30,7 @@ public class StoryTellerManager : MonoBehaviour
         cg.alpha=0f;
         storyTeller.listenerGO.SetActive(false);
         storyTeller.gameObject.SetActive(false);
-
+        storyTeller.OnListenerClicked -= RemoveStory;
     }
 
 
@@ -45,7 +45,7 @@ public class StoryTellerManager : MonoBehaviour
         cg.alpha=1f;
         storyTeller.SetActive(true);
         storyTeller.listenerGO.SetActive(true);
-        // Adds a fresh subscription on every enable, so repeated enables pile up handlers.
+        // Subscribes on every enable; RemoveStory takes it off again on the tap.
         storyTeller.OnListenerClicked += RemoveStory;
     }
 }
