@@ -312,9 +312,7 @@ public class HangarShipsManager : MonoBehaviour
     {
         if (ships[posicionActual].PuedeMejorar1())
         {
-            // The comparison is strict: with money exactly equal to the cost, the purchase is
-            // refused.
-            if (CloudVariables.Dinero > ships[posicionActual].mejora1Coste)
+            if (CloudVariables.Dinero >= ships[posicionActual].mejora1Coste)
             {
                 SEngine.Instance.DisminuirDinero(ships[posicionActual].mejora1Coste);
                 menuAudioManager.PlayBuyACtion();
@@ -339,7 +337,7 @@ public class HangarShipsManager : MonoBehaviour
     {
         if (ships[posicionActual].PuedeMejorar2())
         {
-            if (CloudVariables.Dinero > ships[posicionActual].mejora2Coste)
+            if (CloudVariables.Dinero >= ships[posicionActual].mejora2Coste)
             {
                 SEngine.Instance.DisminuirDinero(ships[posicionActual].mejora2Coste);
                 menuAudioManager.PlayBuyACtion();
@@ -365,7 +363,7 @@ public class HangarShipsManager : MonoBehaviour
     {
         if (ships[posicionActual].PuedeMejorarUltimate())
         {
-            if (CloudVariables.Dinero > ships[posicionActual].ultimateCoste)
+            if (CloudVariables.Dinero >= ships[posicionActual].ultimateCoste)
             {
                 SEngine.Instance.DisminuirDinero(ships[posicionActual].ultimateCoste);
                 menuAudioManager.PlayBuyACtion();

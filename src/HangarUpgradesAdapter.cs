@@ -53,13 +53,12 @@ public class HangarUpgradesAdapter : MonoBehaviour
     }
 
     /// <summary>
-    /// Buys one level only while below maxLevel and while money is strictly greater than the cost;
-    /// money equal to the cost is refused.
+    /// Buys one level only while below maxLevel and while money is at least the cost.
     /// </summary>
     public void UpgradearHangarUpgrade()
     {
         if (hangarUpgrade.maxLevel > hangarUpgrade.nivel.Value)
-            if (CloudVariables.Dinero > hangarUpgrade.coste)
+            if (CloudVariables.Dinero >= hangarUpgrade.coste)
             {
                 // Money is taken before the level rises; the row, the money display and the disk
                 // save follow, in that order.

@@ -44,13 +44,13 @@ public class SpecialAttacksAdapter : MonoBehaviour {
     }
 
     /// <summary>
-    /// Needs a level below maxLevel and money strictly above the cost; here menuAudioManager must
+    /// Needs a level below maxLevel and money of at least the cost; here menuAudioManager must
     /// be set because it is not null-checked.
     /// </summary>
     public void UpgradearSpecialAttack()
     {
         if (specialAttack.maxLevel > specialAttack.nivel.Value)
-            if (CloudVariables.Dinero > specialAttack.coste)
+            if (CloudVariables.Dinero >= specialAttack.coste)
             {
                 // Charge first, then raise the level, redraw, update the shown money and save.
                 SEngine.Instance.DisminuirDinero(specialAttack.coste);
