@@ -23,11 +23,10 @@ public class FadeSound : MonoBehaviour
 
     public void PonerClipConFadeOutFadeIn(AudioClip clip)
     {
-        // Fade out ends around 2.75 s, the clip swaps at 3 s, and the fade in starts at 2 s. The
-        // two fades overlap, so both write volume for a short while.
+        // Fade out ends around 2.75 s, the clip swaps at 3 s, and the fade in starts with it.
         StartCoroutine(FadeAudio(2.75f, Fade.Out, startDelay));
         StartCoroutine(PonerClip(clip, 3));
-        StartCoroutine(FadeAudio(3, Fade.In, 2));
+        StartCoroutine(FadeAudio(3, Fade.In, 3));
     }
 
     private IEnumerator PonerClip(AudioClip clip, float timer)
