@@ -68,7 +68,7 @@ public class ModeSelectUpgrade : MonoBehaviour
     public void PonerModesBackgrounds()
     {
         int index = 0;
-        // Highest threshold first: level 6 gets index 1, level 7 and up gets index 2.
+        // Highest threshold first: levels 5 and 6 get index 1, level 7 and up gets index 2.
         if (upgradeLevel >= 7)
         {
             index = 2;
