@@ -40,6 +40,7 @@ public class RunTests : GameRun
         var laser = Fleet.playerShips[0].GetComponentsInChildren<Laser>(true)[0];
         var line = laser.GetComponent<LineRenderer>();
         for (int i = 0; i < 3000 && line.GetPosition(1).z >= laser.lenght; i++) Run("frames 1");
+        Assert.True(line.GetPosition(1).z < laser.lenght, "the beam never hit an enemy");
         Assert.Equal(line.GetPosition(1).magnitude, laser.GetComponent<CapsuleCollider>().height, 3);
     }
 
