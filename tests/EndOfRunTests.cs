@@ -19,7 +19,7 @@ public class EndOfRunTests : GameRun
         Assert.True(Game.endPanelGO.activeSelf);
     }
 
-    [Theory] // issue 9, G15, G16
+    [Theory]
     [InlineData(false)]
     [InlineData(true)]
     public void AnEndedRunPaysOnceShowsItAndADoubleRewardPaysItOnceMore(bool story)
@@ -61,7 +61,7 @@ public class EndOfRunTests : GameRun
         Assert.False(Get<GameAds>().doubleRewardAd.activeSelf);
     }
 
-    [Fact] // G15
+    [Fact]
     public void ExperiencePastTheLevelGivesAnUpgradePoint()
     {
         CloudVariables.LevelAndExp = 1.99f; // 618 of the 625 that level 1 needs
@@ -77,7 +77,7 @@ public class EndOfRunTests : GameRun
         Assert.True(Get<GameAudio>().levelUpAS.isPlaying);
     }
 
-    [Fact] // G15: the boss intro stops time during the end wait, and the revive popup's pause keeps it stopped
+    [Fact] // the boss intro stops time during the end wait, and the revive popup's pause keeps it stopped
     public void ARunEndsWhenABossIntroStartsWhileItWaitsToEnd()
     {
         StartAreaRun();
@@ -91,7 +91,7 @@ public class EndOfRunTests : GameRun
         Assert.Equal(1, Printed("[Leaderboard MaxScoreArea] submit"));
     }
 
-    [Fact] // issue 12, G15
+    [Fact]
     public void TheInterstitialShowsAtTheTenthRunsEndAndTheKillAndGoldTotalsAddUpAcrossRuns()
     {
         PlayerPrefs.SetInt("VecesNotRewareded", 8);
@@ -110,7 +110,7 @@ public class EndOfRunTests : GameRun
         Assert.Equal(CloudVariables.Dinero, Leaderboards.TotalGoldEarned.BestScore);
     }
 
-    [Fact] // issue 12, G14, G16: the revive is offered once; the second loss ends the run
+    [Fact] // the revive is offered once; the second loss ends the run
     public void AReviveThenASkippedDoubleRewardEndsAndPaysTheRunOnce()
     {
         StartAreaRun();
@@ -139,7 +139,7 @@ public class EndOfRunTests : GameRun
         Assert.True(Get<GameAds>().doubleRewardAd.activeSelf); // it can be tried again
     }
 
-    [Theory] // G16: five a day, counted again on a new day
+    [Theory] // five a day, counted again on a new day
     [InlineData(0, 1, 0)]
     [InlineData(-1, 0, 4)]
     public void DoubleRewardsAreLimitedToFiveADay(int lastDay, int left, int leftAfter)
@@ -160,7 +160,7 @@ public class EndOfRunTests : GameRun
         Assert.Equal(leftAfter > 0, Get<GameAds>().doubleRewardAd.activeSelf);
     }
 
-    [Theory] // G17: from the pause menu
+    [Theory] // from the pause menu
     [InlineData("PlayAgainButton", "Game")]
     [InlineData("MenuButton", "Menu")]
     [InlineData("HangarButton", "Menu")]
@@ -184,7 +184,7 @@ public class EndOfRunTests : GameRun
         }
     }
 
-    [Fact] // G17
+    [Fact]
     public void NextLevelPlaysTheFollowingStoryLevel()
     {
         StartStoryPlay(1);
@@ -196,7 +196,7 @@ public class EndOfRunTests : GameRun
         Assert.Equal("Level 2", TextOf("AreaIndicator"));
     }
 
-    [Fact] // G15
+    [Fact]
     public void AnAreaRunEndsWhateverTheNumberFormat() // a phone in a language that writes decimals with a comma
     {
         var culture = System.Globalization.CultureInfo.CurrentCulture;

@@ -7,7 +7,7 @@ using Object = UnityEngine.Object;
 /// <summary>The fleet: built from the saved slots, steered by taps, hit, lost ship by ship, revived once by an ad.</summary>
 public class FleetTests : GameRun
 {
-    [Fact] // G2
+    [Fact]
     public void TheFleetIsBuiltFromTheSavedSlotsAndFliesWhereTapped()
     {
         SaveFleet("0|1|2|3|4");
@@ -22,7 +22,7 @@ public class FleetTests : GameRun
         Assert.Equal(new Vector3(14, 0, -12), Fleet.playerShips[4].transform.position);
     }
 
-    [Fact] // G7
+    [Fact]
     public void ShipsAreLostOneByOneAndTheLastOneOffersARevive()
     {
         SaveFleet("0|2");
@@ -44,7 +44,7 @@ public class FleetTests : GameRun
         Assert.False(Game.pauseGO.activeSelf);
     }
 
-    [Fact] // G7: a loss strengthens the ships left; the gun's and the energy field's hits grow with them
+    [Fact] // a loss strengthens the ships left; the gun's and the energy field's hits grow with them
     public void ALostShipRaisesTheDamageOfTheShipsLeft()
     {
         SaveFleet("0|3|2");
@@ -61,7 +61,7 @@ public class FleetTests : GameRun
     static float Damage(Weapon weapon) => System.Convert.ToSingle(weapon.GetType()
         .GetField("damage", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(weapon));
 
-    [Fact] // G14
+    [Fact]
     public void WatchingTheReviveAdBringsTheFleetBack()
     {
         StartAreaRun();
@@ -82,7 +82,7 @@ public class FleetTests : GameRun
         Assert.True(Game.enemigosMuertosTipo.Count > kills);
     }
 
-    [Fact] // G14: an ad not watched ends the run
+    [Fact] // an ad not watched ends the run
     public void ReviveAdNotWatchedEndsTheRun()
     {
         StartAreaRun();
@@ -96,7 +96,7 @@ public class FleetTests : GameRun
         Assert.DoesNotContain(Object.FindObjectsOfType<UnityEngine.UI.Text>(), t => t.text == "Prepare to revive!");
     }
 
-    [Fact] // G7, G11: the fleet cannot be hurt while the story's dialogue shows
+    [Fact] // the fleet cannot be hurt while the story's dialogue shows
     public void DamageWhileImmuneIsIgnored()
     {
         StartStoryRun(1);

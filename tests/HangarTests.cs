@@ -4,7 +4,7 @@ using Xunit;
 
 public class HangarTests : MenuTest
 {
-    [Fact] // M3
+    [Fact]
     public void ShipStatsAndUltimateAreBoughtForTheShownShip()
     {
         CloudVariables.Dinero = 5000;
@@ -26,7 +26,7 @@ public class HangarTests : MenuTest
         Assert.Equal("Unlock at area 2", TextOf("LockText"));
     }
 
-    [Theory] // M3
+    [Theory]
     [InlineData(149, 1, "You don't have enough money")]
     [InlineData(5000, 5, "It is fully upgraded")]
     public void ShipUpgradeIsRefused(int money, int level, string toast)
@@ -41,7 +41,7 @@ public class HangarTests : MenuTest
         Assert.StartsWith("Level " + level + "/5", Get<HangarShipsManager>().mejora1PrecioTxt.text);
     }
 
-    [Fact] // M4
+    [Fact]
     public void ShownShipIsPlacedInTheChosenSlot()
     {
         CloudVariables.Area = 2;
@@ -54,7 +54,7 @@ public class HangarTests : MenuTest
         Assert.False(Shown("ShipSlotsPopUp"));
     }
 
-    [Theory] // M4: slot 2 is locked until hangar upgrade 6 reaches level 2
+    [Theory] // slot 2 is locked until hangar upgrade 6 reaches level 2
     [InlineData(5000, true, true)]
     [InlineData(5000, false, false)]
     [InlineData(999, true, false)]
@@ -74,7 +74,7 @@ public class HangarTests : MenuTest
         Assert.Equal(!bought, Get<HangarShipsManager>().candadosImagenesShip[1].gameObject.activeSelf);
     }
 
-    // M5 and M6: the first row of the fleet improvements ("Improves") or special attacks list.
+    // The first row of the fleet improvements ("Improves") or special attacks list.
     static string SaveKey(string list) => "CloudOnce_" + (list == "Improves" ? "HangarUpgradeCloud0" : "SpecialAttackCloud0");
 
     static void BuyFirstRow(string list)
@@ -84,7 +84,7 @@ public class HangarTests : MenuTest
             ? "call HangarUpgradesAdapter.UpgradearHangarUpgrade" : "call SpecialAttacksAdapter.UpgradearSpecialAttack");
     }
 
-    [Theory] // M5, M6
+    [Theory]
     [InlineData("Improves", 150, "Level 2/5")]
     [InlineData("SpecialAttacks", 100, "LVL 2/10")]
     public void ListRowBuysTheNextLevel(string list, int price, string level)
@@ -99,7 +99,7 @@ public class HangarTests : MenuTest
         Assert.Equal(5000 - price + "$", Get<HangarShipsManager>().dineroTxt.text);
     }
 
-    [Theory] // M5, M6
+    [Theory]
     [InlineData("Improves", 149, 1, "You don't have enough money")]
     [InlineData("Improves", 5000, 5, "It is fully upgraded")]
     [InlineData("SpecialAttacks", 99, 1, "You don't have enough money")]

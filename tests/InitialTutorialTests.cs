@@ -26,7 +26,7 @@ public class InitialTutorialTests : MenuTest
         Assert.False(Shown("StoryTeller"));
     }
 
-    [Fact] // T1
+    [Fact]
     public void FirstRunEndsInTheGameplayTutorial()
     {
         FirstStartUpToTheStory();
@@ -38,7 +38,7 @@ public class InitialTutorialTests : MenuTest
         Assert.Equal("Game", StandIn.ActiveScene);
     }
 
-    [Fact] // T1
+    [Fact]
     public void SkippingAllTutorialsLeadsToTheMenuForGood()
     {
         FirstStartUpToTheStory();
@@ -47,7 +47,7 @@ public class InitialTutorialTests : MenuTest
         Assert.Equal("Menu", StandIn.ActiveScene);
     }
 
-    [Fact] // T1: a player who already accepted is not asked again
+    [Fact] // a player who already accepted is not asked again
     public void AcceptedPrivacyPolicyStartsTheIntroAtOnce()
     {
         PlayerPrefs.SetInt("PoliticaPrivacidadAceptada", 1);

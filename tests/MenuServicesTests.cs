@@ -14,7 +14,7 @@ public class MenuServicesTests : MenuTest
         Run("call NavigationManager.MainGoToOptions", "frames 50");
     }
 
-    [Fact] // M10: -20 dB and below mutes
+    [Fact] // -20 dB and below mutes
     public void VolumesAndVibrationAreSavedAndAppliedOnTheNextStart()
     {
         OpenOptions();
@@ -30,7 +30,7 @@ public class MenuServicesTests : MenuTest
         Assert.Equal(-5f, mixer.parameters["sfxVol"]);
     }
 
-    [Fact] // M10
+    [Fact]
     public void OptionsShowThePolicyOpenTheLinksAndReplayTheTutorial()
     {
         OpenOptions();
@@ -53,7 +53,7 @@ public class MenuServicesTests : MenuTest
         Assert.Equal("Game", StandIn.ActiveScene);
     }
 
-    [Fact] // M11: 300$ + 20$ an area + 20$ a completed story level
+    [Fact] // 300$ + 20$ an area + 20$ a completed story level
     public void HangarMoneyAdPaysThenWaitsTwoHours()
     {
         OpenHangar();
@@ -78,7 +78,7 @@ public class MenuServicesTests : MenuTest
         Assert.Equal(320, CloudVariables.Dinero);
     }
 
-    [Theory] // M11: an ad that does not finish pays nothing and leaves the next one free to be shown
+    [Theory] // an ad that does not finish pays nothing and leaves the next one free to be shown
     [InlineData(ShowResult.Skipped, "You Skipped the ad")]
     [InlineData(ShowResult.Failed, "The ad failed to be shown, please try again later")]
     [InlineData(null, "The ad is not ready, make sure you have internet and try again in a minute")]
@@ -96,7 +96,7 @@ public class MenuServicesTests : MenuTest
         Assert.Equal(320, CloudVariables.Dinero);
     }
 
-    [Fact] // M11
+    [Fact]
     public void UpgradePointAdGivesAPointThenWaitsEightHours()
     {
         StartMenu();
@@ -112,7 +112,7 @@ public class MenuServicesTests : MenuTest
         Assert.InRange(next.TotalMinutes, 8 * 60 - 1, 8 * 60);
     }
 
-    [Fact] // M12, on a menu come back to (the one left must not answer the cloud)
+    [Fact] // On a menu come back to (the one left must not answer the cloud)
     public void SignInRefreshesTheMenuAndIsRepeatedOnTheNextStart()
     {
         StartMenu();
@@ -129,7 +129,7 @@ public class MenuServicesTests : MenuTest
         Assert.True(Cloud.IsSignedIn);
     }
 
-    [Fact] // M12
+    [Fact]
     public void FailedSignInStopsTheAutomaticOne()
     {
         PlayerPrefs.SetInt("VecesIntentoLoggInGPlay", 1);

@@ -31,7 +31,7 @@ public abstract class MenuTest : GameTest
 
 public class MenuTests : MenuTest
 {
-    [Fact] // M1
+    [Fact]
     public void MenuShowsTheSavedLevelAreaAndMoney()
     {
         CloudVariables.LevelAndExp = 7.5f;
@@ -44,7 +44,7 @@ public class MenuTests : MenuTest
         Assert.Equal("1234$", TextOf("MoneyText"));
     }
 
-    [Theory] // M1: 0 first run, 1 gameplay tutorial again, 3 and up the menu
+    [Theory] // 0 first run, 1 gameplay tutorial again, 3 and up the menu
     [InlineData(0, "InitialTutorial", -99)]
     [InlineData(1, "Game", 0)]
     [InlineData(3, "Menu", -99)]
@@ -56,7 +56,7 @@ public class MenuTests : MenuTest
         Assert.Equal(mode, PlayerPrefs.GetInt("CurrentModeSelected", -99));
     }
 
-    [Fact] // M1: a game left for the hangar comes back to it, once
+    [Fact] // a game left for the hangar comes back to it, once
     public void ReturnFromAGameToTheHangarOpensIt()
     {
         MenuManager.goToMenu = 0;
@@ -69,7 +69,7 @@ public class MenuTests : MenuTest
         Assert.Equal(-1, MenuManager.goToMenu);
     }
 
-    [Theory] // M2
+    [Theory]
     [InlineData("MainGoToHangar", "HangarUI")]
     [InlineData("MainGoToUpgrades", "UpgradesUI")]
     [InlineData("MainGoToOptions", "OptionsUI")]
@@ -87,7 +87,7 @@ public class MenuTests : MenuTest
         Assert.Equal("Do you want to exit?", Get<GeneralPopUp>().title.text);
     }
 
-    [Fact] // M2
+    [Fact]
     public void ExitPromptQuitsOnlyOnYes()
     {
         StartMenu();
@@ -102,7 +102,7 @@ public class MenuTests : MenuTest
         Assert.True(StandIn.QuitRequested);
     }
 
-    [Fact] // M2, M11: an ad's popup over the slot offer, one depth more, still closes
+    [Fact] // an ad's popup over the slot offer, one depth more, still closes
     public void AdPopUpOverTheSlotOfferCloses()
     {
         OpenHangar();
@@ -112,7 +112,7 @@ public class MenuTests : MenuTest
         Assert.False(Shown("GeneralPopUp"));
     }
 
-    [Fact] // M13
+    [Fact]
     public void MenuTourHighlightsTheButtonsThenEnds()
     {
         StartMenu(tutorialEcho: 2);
@@ -133,7 +133,7 @@ public class MenuTests : MenuTest
         Assert.True(Cloud.IsSignedIn);
     }
 
-    [Fact] // M14
+    [Fact]
     public void MusicFadesInAndSoundsUseTheChosenClips()
     {
         StartMenu();
@@ -151,7 +151,7 @@ public class MenuTests : MenuTest
         Assert.Equal("Transition1", clip.clip.name);
     }
 
-    [Fact] // M14, and M4: a locked ship does not join the fleet
+    [Fact] // A locked ship does not join the fleet
     public void ToastShowsTheLatestMessageThenFades()
     {
         OpenHangar();

@@ -20,7 +20,7 @@ public class ModeTests : GameRun
         return lines;
     }
 
-    [Fact] // G11
+    [Fact]
     public void AStoryLevelTellsItsLinesAndItsWinSavesTheStarsAndTheLevel()
     {
         SaveFleet("0|2|3|4"); // no Beamer: its beam is slow to run here
@@ -40,7 +40,7 @@ public class ModeTests : GameRun
         Assert.Equal(1, CloudOnce.Leaderboards.MaxHistoryLevelReached.BestScore);
     }
 
-    [Fact] // G12
+    [Fact]
     public void TheTutorialTeachesAFightAndABossThenSendsThePlayerToTheMenuTour()
     {
         SaveFleet("0|1|2");
@@ -63,7 +63,7 @@ public class ModeTests : GameRun
         Assert.Equal("0|-1|-1|-1|-1", PlayerPrefs.GetString("CloudOnce_PosicionNaves", ""));
     }
 
-    [Fact] // G12: a tutorial left halfway goes on from its last step
+    [Fact] // a tutorial left halfway goes on from its last step
     public void ATutorialLeftHalfwayGoesOnFromItsLastStep()
     {
         PlayerPrefs.SetInt("tutorialEcho", 1);
@@ -74,7 +74,7 @@ public class ModeTests : GameRun
         Assert.Equal(0, Get<EnemyController>().GetEnemeiesSpawned());
     }
 
-    [Fact] // G12, G17: nothing leaves the tutorial before its end
+    [Fact] // nothing leaves the tutorial before its end
     public void ThePauseMenuCannotLeaveTheTutorial()
     {
         PlayerPrefs.SetInt("tutorialEcho", 1);

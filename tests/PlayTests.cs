@@ -14,7 +14,7 @@ public class PlayTests : MenuTest
 
     static LevelAdapter Level(int level) => Object.FindObjectsOfType<LevelAdapter>().First(l => l.levelTxt.text == level.ToString());
 
-    [Fact] // M9
+    [Fact]
     public void AreaModeStartsTheGameASecondLater()
     {
         StartMenu();
@@ -25,7 +25,7 @@ public class PlayTests : MenuTest
         Assert.Equal("Game", StandIn.ActiveScene);
     }
 
-    [Fact] // M9
+    [Fact]
     public void FirstStoryLevelOfTheFirstPlanetStarts()
     {
         OpenPlanetSelect();
@@ -40,7 +40,7 @@ public class PlayTests : MenuTest
         Assert.Equal("Game", StandIn.ActiveScene);
     }
 
-    [Fact] // M2, M9: back from the planets lands on the mode select, and back again on a working main menu
+    [Fact] // back from the planets lands on the mode select, and back again on a working main menu
     public void BackFromPlanetSelectReturnsThroughTheModeSelect()
     {
         OpenPlanetSelect();
@@ -51,7 +51,7 @@ public class PlayTests : MenuTest
         Assert.True(Shown("HangarUI"));
     }
 
-    [Fact] // M9: planets unlock by area, levels one after the last completed
+    [Fact] // planets unlock by area, levels one after the last completed
     public void LockedPlanetsAndLevelsDoNotStart()
     {
         CloudVariables.Area = 3;

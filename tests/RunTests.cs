@@ -6,7 +6,7 @@ using Object = UnityEngine.Object;
 /// <summary>A run in area mode: the intro, the fleet's weapons, the enemy waves, kills, drops and the ultimate.</summary>
 public class RunTests : GameRun
 {
-    [Fact] // G1
+    [Fact]
     public void AreaRunPlaysTheIntroThenStartsTheWavesAndTheAdvance()
     {
         StandIn.LoadScene("Menu");
@@ -23,7 +23,7 @@ public class RunTests : GameRun
         Assert.True(Fleet.playerShips[0].GetComponent<Gun>().enabled);
     }
 
-    [Fact] // G3: kills with the shield untouched, so by the Falcot's shots
+    [Fact] // kills with the shield untouched, so by the Falcot's shots
     public void TheShipsGunShootsTheEnemiesDown()
     {
         StartAreaRun();
@@ -32,7 +32,7 @@ public class RunTests : GameRun
         Assert.Equal(Fleet.hpSlider.maxValue, Fleet.hpSlider.value);
     }
 
-    [Fact] // G3: the beam's trigger ends where the drawn beam is cut by the enemy it hits
+    [Fact] // the beam's trigger ends where the drawn beam is cut by the enemy it hits
     public void TheBeamersTriggerEndsAtTheEnemyItHits()
     {
         SaveFleet("1");
@@ -44,7 +44,7 @@ public class RunTests : GameRun
         Assert.Equal(line.GetPosition(1).magnitude, laser.GetComponent<CapsuleCollider>().height, 3);
     }
 
-    [Fact] // G4
+    [Fact]
     public void WavesOfEnemiesComeDownTheFieldAndAttackTheFleet()
     {
         StartAreaRun();
@@ -54,7 +54,7 @@ public class RunTests : GameRun
         Assert.All(enemies.GetAllEnemies(), e => Assert.True(e.transform.position.z < 40));
     }
 
-    [Fact] // G5
+    [Fact]
     public void EachKillGivesExperienceIsRecordedAndChargesTheUltimate()
     {
         StartAreaRun();
@@ -66,7 +66,7 @@ public class RunTests : GameRun
         RunUntil(() => Object.FindObjectsOfType<Drop>().Length > 0, 1500);
     }
 
-    [Fact] // G5: an enemy shot down as it hits the shield dies twice in that frame
+    [Fact] // an enemy shot down as it hits the shield dies twice in that frame
     public void AKillIsRecordedOnceWhenTheEnemyAlsoHitsTheFleet()
     {
         StartAreaRun();
@@ -79,7 +79,7 @@ public class RunTests : GameRun
         Assert.Equal(kills + 1, Game.enemigosMuertosTipo.Count);
     }
 
-    [Fact] // G6: the drops lie where the enemies died; the fleet is steered onto each of them
+    [Fact] // the drops lie where the enemies died; the fleet is steered onto each of them
     public void DropsTouchedByTheFleetAreCollected()
     {
         SaveFleet("0|2|3|4"); // no Beamer: its beam is slow to run here
@@ -99,7 +99,7 @@ public class RunTests : GameRun
         Assert.True(Game.goldCollected + Game.expCapsuleCollected > 0 && Fleet.powerUpsCogidos > 0);
     }
 
-    [Fact] // G8
+    [Fact]
     public void AFullUltimateBarFiresTheUltimateForTwoSeconds()
     {
         StartAreaRun();
@@ -116,7 +116,7 @@ public class RunTests : GameRun
         Assert.Equal(0, ultimate.ultimateSlider.value);
     }
 
-    [Fact] // G9: only the bomb is unlocked for a new player
+    [Fact] // only the bomb is unlocked for a new player
     public void BombSpecialAttackAimedByTapsThenTheFleetTakesTheChosenPosition()
     {
         SaveFleet("0|2|3|4"); // no Beamer: its beam is slow to run here
@@ -149,7 +149,7 @@ public class RunTests : GameRun
         Assert.Equal(new Vector3(0, 0, -8), Fleet.playerShips[0].transform.position);
     }
 
-    [Fact] // G10
+    [Fact]
     public void TheEndOfTheAreaBringsTheBossAndItsDeathTheNextArea()
     {
         SaveFleet("0|2|3|4"); // no Beamer: its beam is slow to run here
@@ -173,7 +173,7 @@ public class RunTests : GameRun
         Assert.InRange(Get<AdvanceController>().GetCurrentAdvance(), 1, 100);
     }
 
-    [Fact] // G10: the area's end comes in the special attack's intro, whose spawner stop also stops the boss check
+    [Fact] // the area's end comes in the special attack's intro, whose spawner stop also stops the boss check
     public void ASpecialAttackBegunJustBeforeTheEndOfTheAreaIsFollowedByOneBoss()
     {
         SaveFleet("0|2|3|4"); // no Beamer: its beam is slow to run here
@@ -191,7 +191,7 @@ public class RunTests : GameRun
         Assert.Empty(Object.FindObjectsOfType<Boss>());
     }
 
-    [Fact] // G10: the Cowboy's dash phase comes back after each volley
+    [Fact] // the Cowboy's dash phase comes back after each volley
     public void TheCowboyDashesAgainAfterItsVolley()
     {
         StartAreaRun();
@@ -207,7 +207,7 @@ public class RunTests : GameRun
         RunUntil(() => cowboy.transform.position.z < 0, 3000); // and the dashes again
     }
 
-    [Fact] // G13
+    [Fact]
     public void PauseFreezesTheRunUntilResumed()
     {
         StartAreaRun();
@@ -231,7 +231,7 @@ public class RunTests : GameRun
         Assert.True(advance.GetCurrentAdvance() > advanced);
     }
 
-    [Fact] // G18
+    [Fact]
     public void ProgressUnlocksAsteroidsAndSpecialAttacksAndRaisesTheEnemyLevel()
     {
         CloudOnce.CloudVariables.Area = 8;
@@ -252,7 +252,7 @@ public class RunTests : GameRun
         Assert.Contains(10f, Object.FindObjectsOfType<Asteroid>().Select(a => { float health = a.health; a.OnTakeDamage(10); return health - a.health; }));
     }
 
-    [Fact] // G19
+    [Fact]
     public void TheMusicChosenInTheUpgradeTreePlaysAndThePauseMutesTheMixer()
     {
         PlayerPrefs.SetInt("CloudOnce_UpgradeCloudSelected40", 3);

@@ -18,7 +18,7 @@ public class UpgradeTests : MenuTest
     static void Tap(string upgrade)
         => Object.FindObjectsOfType<UpgradeAdapter>().First(a => a.titleText.text == upgrade).UpgradeSeleccionado();
 
-    [Fact] // M7: "Main menu" (id 3) restyles the main menu, level 2 its sky
+    [Fact] // "Main menu" (id 3) restyles the main menu, level 2 its sky
     public void PointBuysALevelThatRestylesOnLeavingThePopup()
     {
         OpenUpgrades(points: 1);
@@ -38,7 +38,7 @@ public class UpgradeTests : MenuTest
         Assert.StartsWith("2/26", TextOf("Level"));
     }
 
-    [Fact] // M7: the upgrades screen's own restyle (id 21) swaps in the improved labels from level 5
+    [Fact] // the upgrades screen's own restyle (id 21) swaps in the improved labels from level 5
     public void UpgradesScreenShowsTheImprovedLabelsFromLevelFive()
     {
         PlayerPrefs.SetInt("CloudOnce_UpgradeCloud21", 5);
@@ -49,7 +49,7 @@ public class UpgradeTests : MenuTest
         Assert.True(Shown("ListLabelPro"));
     }
 
-    [Fact] // M7: "Modes" (id 17) depends on "Main menu"
+    [Fact] // "Modes" (id 17) depends on "Main menu"
     public void LockedUpgradeOpensOnceItsDependencyIsBought()
     {
         OpenUpgrades(points: 1);
@@ -63,7 +63,7 @@ public class UpgradeTests : MenuTest
         Assert.Equal("Modes", Get<UpgradePopUp>().titleTxt.text);
     }
 
-    [Fact] // M7
+    [Fact]
     public void ChosenLevelStaysWithinTheBoughtLevels()
     {
         PlayerPrefs.SetInt("CloudOnce_UpgradeCloud3", 3);
@@ -85,7 +85,7 @@ public class UpgradeTests : MenuTest
         Assert.Equal("Skybox1", RenderSettings.skybox.name);
     }
 
-    [Fact] // M7
+    [Fact]
     public void TreesAreBrowsedRoundInBothDirections()
     {
         OpenUpgrades(points: 0);
@@ -100,7 +100,7 @@ public class UpgradeTests : MenuTest
         Assert.True(Shown("FXList"));
     }
 
-    [Fact] // M8
+    [Fact]
     public void DailyPointIsClaimedOncePerDay()
     {
         StartMenu();
@@ -113,7 +113,7 @@ public class UpgradeTests : MenuTest
         Assert.False(Shown("DailyUpgradePopUp"));
     }
 
-    [Theory] // M8: the claim saves its time plus a day; the point comes back at that day's midnight
+    [Theory] // the claim saves its time plus a day; the point comes back at that day's midnight
     [InlineData(4, true)]
     [InlineData(2, false)] // not before the menu tour
     public void DailyPointIsOfferedAgainFromMidnight(int tutorialEcho, bool offered)
