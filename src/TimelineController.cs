@@ -21,11 +21,11 @@ public class TimelineController : MonoBehaviour {
     /// </summary>
     public void PararTimelines(PlayableDirector playableDirector)
     {
-        foreach (PlayableDirector direcotor in directors)
+        foreach (PlayableDirector childDirector in directors)
         {
-            if (playableDirector != direcotor)
+            if (playableDirector != childDirector)
             {
-                direcotor.Stop();
+                childDirector.Stop();
             }
         }
     }
