@@ -82,15 +82,15 @@ public class AdvanceController : MonoBehaviour
     private void SetTextArea()
     {
         // modo -1 shows the area number, 1 shows the story level, 0 shows a fixed name.
-        if (modeController.modo == -1)
+        if (modeController.modo == ModeController.MODO_NEWAREAS)
         {
             SetText("Area " + area);
         }
-        else if (modeController.modo == 1)
+        else if (modeController.modo == ModeController.MODO_HISTORIA)
         {
             SetText("Level " + FindObjectOfType<HistoryManager>().GetCurrentHistoryLevel());
         }
-        else if (modeController.modo == 0)
+        else if (modeController.modo == ModeController.MODO_TUTORIAL)
         {
             SetText("Goum Planet");
         }

@@ -56,7 +56,7 @@ public class InitialTutorial : MonoBehaviour
             shipsPositions = new CloudPrefs.CloudString("PosicionNaves", PersistenceType.Latest, "0|-1|-1|-1|-1", "0|-1|-1|-1|-1");
             shipsPositions.Value = "0|-1|-1|-1|-1";
             DataManager.SaveToDisk();
-            PlayerPrefs.SetInt("CurrentModeSelected", 0);
+            PlayerPrefs.SetInt("CurrentModeSelected", ModeController.MODO_TUTORIAL);
             PlayerPrefs.Save();
 
             SceneManager.LoadSceneAsync("Game");

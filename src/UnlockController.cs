@@ -21,12 +21,12 @@ public class UnlockController : MonoBehaviour
 
     public void ComprobarDesbloqueos()
     {
-        if (modeController.modo == 1 && gameController.GetLevelActual()> 10)
+        if (modeController.modo == ModeController.MODO_HISTORIA && gameController.GetLevelActual()> 10)
         {
             isAsteroidsUnlocked = true;
         }
 
-        if (modeController.modo == -1)
+        if (modeController.modo == ModeController.MODO_NEWAREAS)
         {
             // Mode -1 unlocks asteroids after area 7 or after more than 10 completed levels.
             if (areaController.area > 7 || SEngine.Instance.GetLastLevelCompleted() > 10)
