@@ -135,7 +135,7 @@ public class AdvanceController : MonoBehaviour
 
     public void NextArea()
     {
-        bossController.SetBoss(-1);
+        bossController.SetBoss(BossController.BOSS_RANDOM);
         // Both the persisted area and the local copy advance together.
         CloudVariables.Area = CloudVariables.Area + 1;
         area++;

@@ -18,7 +18,7 @@ public class NewAreaManager : MonoBehaviour
         this.bossController.OnBossDeath += this.BossMuerto;
 
         // -1 passed to SetBoss for this area mode.
-        this.bossController.SetBoss(-1);
+        this.bossController.SetBoss(BossController.BOSS_RANDOM);
     }
 
     private void Start()
