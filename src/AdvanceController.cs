@@ -163,8 +163,7 @@ public class AdvanceController : MonoBehaviour
 
     public float GetAvance()
     {
-        float per = currentAdvance / nextContToAdvance;
-        return per;
+        return currentAdvance / nextContToAdvance;
     }
 
     /// <summary>

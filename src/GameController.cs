@@ -235,8 +235,7 @@ public class GameController : MonoBehaviour
     /// </summary>
     public void DarExperiencia()
     {
-        int exp = expForEnemyDeaths;
-        experienceEarned = (expCapsuleCollected * 70) + exp;
+        experienceEarned = (expCapsuleCollected * 70) + expForEnemyDeaths;
         //Ganancia por modo elegido
         if (modeController.modo == ModeController.MODO_HISTORIA)
         {

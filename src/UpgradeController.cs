@@ -238,8 +238,7 @@ public class UpgradeController : MonoBehaviour
     /// </summary>
     public int LevelBackground() 
     {
-        int level = UpgradeEngine.Instance.GetUpgradeSelectedLevel(4);
-        return level;
+        return UpgradeEngine.Instance.GetUpgradeSelectedLevel(4);
     }
 
     public Material GetBackground() 
