@@ -304,7 +304,7 @@ public class GameController : MonoBehaviour
     {
         // Time stays frozen when a timeline other than the intro was paused: the boss and special
         // attack timelines play with time frozen and restore it through PutTimeScaleTo1 at their end.
-        bool aux = true;
+        bool restoreTimeScale = true;
         gameAudio.DesmutearTodo();
         foreach (var item in pausedDirector)
         {
@@ -312,13 +312,13 @@ public class GameController : MonoBehaviour
             item.playableGraph.GetRootPlayable(0).SetSpeed(1);
             if (item != initialDirector)
             {
-                aux = false;
+                restoreTimeScale = false;
             }
         }
         dropController.SetPause(false);
         areaController.SetAdvance(true);
         playerController.Despausar();
-        if (aux)
+        if (restoreTimeScale)
         {
             Time.timeScale = 1;
         }
