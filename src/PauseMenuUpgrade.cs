@@ -63,98 +63,98 @@ public class PauseMenuUpgrade : MonoBehaviour
 
 	void PonerTexto()
 	{
-		Color auxColor = blackTextColor;
+		Color colorToUse = blackTextColor;
 
 		if (level >= 5)
 		{
-			auxColor = whiteTextColor;
+			colorToUse = whiteTextColor;
 		}
 
 		foreach (var txt in buttonsTxt)
 		{
-			txt.color = auxColor;
+			txt.color = colorToUse;
 
 		}
 	}
 	void PonerTextoTitle()
 	{
-		Color auxColor = whiteTextColor;
+		Color colorToUse = whiteTextColor;
 
 		// The title goes white, then black from level 2, then white again from level 6, following
 		// the background changes.
 		if (level >= 2)
 		{
-			auxColor = blackTextColor;
+			colorToUse = blackTextColor;
 		}
 		if (level >= 6)
 		{
-			auxColor = whiteTextColor;
+			colorToUse = whiteTextColor;
 		}
 
-		pauseTitleTxt.color = auxColor;
+		pauseTitleTxt.color = colorToUse;
 	}
 	void PonerBotones()
 	{
-		int auxInt = 0;
+		int spritePlace = 0;
 
 		if (level >= 3)
 		{
-			auxInt = 1;
+			spritePlace = 1;
 
 		}
 		if (level >= 5)
 		{
-			auxInt = 2;
+			spritePlace = 2;
 
 		}
 		if (level >= 7)
 		{
-			auxInt = 3;
+			spritePlace = 3;
 
 		}
 		// Level 9 and above uses index 4, so botonesSprite needs five entries.
 		if (level >= 9)
 		{
-			auxInt = 4;
+			spritePlace = 4;
 
 		}
 
 		foreach (var btn in buttonsImg)
 		{
-			btn.sprite = botonesSprite[auxInt];
+			btn.sprite = botonesSprite[spritePlace];
 
 		}
 	}
 
 	void PonerGeneralBG()
 	{
-		Color auxColor = initialGeneralBgColor;
-		int auxInt = 0;
+		Color colorToUse = initialGeneralBgColor;
+		int spritePlace = 0;
 
 		// The tint switches to endGeneralBgColor at level 2 and stays there. Only the sprite
 		// changes at higher levels.
 		if (level >= 2)
 		{
-			auxInt = 1;
-			auxColor = endGeneralBgColor;
+			spritePlace = 1;
+			colorToUse = endGeneralBgColor;
 		}
 		if (level >= 4)
 		{
-			auxInt = 2;
+			spritePlace = 2;
 
 		}
 		if (level >= 6)
 		{
-			auxInt = 3;
+			spritePlace = 3;
 
 		}
 		if (level >= 8)
 		{
-			auxInt = 4;
+			spritePlace = 4;
 
 		}
 
-		generalBgImg.color = auxColor;
-		generalBgImg.sprite = generalBGSprit[auxInt];
+		generalBgImg.color = colorToUse;
+		generalBgImg.sprite = generalBGSprit[spritePlace];
 	}
 }
