@@ -87,35 +87,35 @@ public class SpecialAttackUIUpgrade : MonoBehaviour
 
 	public void PonerFX()
 	{
-		bool auxBool = false;
-        bool auxBool2 = false;
-        bool auxBool3 = false;
+		bool firstParticles = false;
+        bool secondParticles = false;
+        bool thirdParticles = false;
 
 		if (upgradeLevel >= 5)
 		{
-            auxBool = true;
+            firstParticles = true;
         }
         if (upgradeLevel >= 6)
         {
-            auxBool2 = true;
+            secondParticles = true;
         }
         if (upgradeLevel >= 7)
         {
-            auxBool3 = true;
+            thirdParticles = true;
         }
 
 		// Each particle system switches on at its own level (5, 6 and 7), so particlesSystems
 		// needs three entries.
-		particlesSystems[0].SetActive(auxBool);
-		particlesSystems[1].SetActive(auxBool2);
-		particlesSystems[2].SetActive(auxBool3);
+		particlesSystems[0].SetActive(firstParticles);
+		particlesSystems[1].SetActive(secondParticles);
+		particlesSystems[2].SetActive(thirdParticles);
 
 
 
 	}
 	public void PonerTextos()
 	{
-		int auxInt = 0;
+		int materialPlace = 0;
 
 		if (upgradeLevel >= 4)
 		{
@@ -130,10 +130,10 @@ public class SpecialAttackUIUpgrade : MonoBehaviour
 
         if (upgradeLevel >= 8)
         {
-            auxInt = 1;
+            materialPlace = 1;
         }
 
-        specialAtkTxtPro.fontMaterial = textMeshProMaterials[auxInt];
+        specialAtkTxtPro.fontMaterial = textMeshProMaterials[materialPlace];
 
 
 
@@ -141,24 +141,24 @@ public class SpecialAttackUIUpgrade : MonoBehaviour
     
 	public void PonerBackgrounds()
 	{
-		int auxInt = 0;
+		int spritePlace = 0;
 		if (upgradeLevel >= 2)
 		{
-			auxInt = 1;
+			spritePlace = 1;
 
 		}
 		if (upgradeLevel >= 3)
 		{
-			auxInt = 2;
+			spritePlace = 2;
 		}
 		if (upgradeLevel >= 9)
 		{
-			auxInt = 3;
+			spritePlace = 3;
 		}
 
 
 
 
-		backgroundImg.sprite = backgroundsSprite[auxInt];
+		backgroundImg.sprite = backgroundsSprite[spritePlace];
 	}
 }
