@@ -47,10 +47,10 @@ public class NewAreaManager : MonoBehaviour
         float advanceTotal = this.advanceController.GetTotalAdvancedWithFormat() * 100;
 
         long advanceTotalLong = System.Convert.ToInt64(advanceTotal);
-        // number2 and number2Long are computed but never sent. The format is culture-free, so the
-        // "." always matches.
-        string number2 = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.0000}", advanceTotal);
-        long number2Long = long.Parse(number2.Replace(".", string.Empty));
+        // advanceTotalText and advanceTotalDigits are computed but never sent. The format is
+        // culture-free, so the "." always matches.
+        string advanceTotalText = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.0000}", advanceTotal);
+        long advanceTotalDigits = long.Parse(advanceTotalText.Replace(".", string.Empty));
 
 
         LeaderboardController.SetMaxAreaReached(CloudOnce.CloudVariables.Area);
