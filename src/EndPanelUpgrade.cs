@@ -128,9 +128,9 @@ public class EndPanelUpgrade : MonoBehaviour
             spritePlace = 3;
         }
 
-        foreach (Image btnA in allBtns)
+        foreach (Image btn in allBtns)
         {
-            btnA.sprite = spriteBtns[spritePlace];
+            btn.sprite = spriteBtns[spritePlace];
         }
 
         foreach(Text text in allBtnText)
