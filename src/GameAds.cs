@@ -56,15 +56,15 @@ public class GameAds : MonoBehaviour
         scoreController.ActivateDoubleReward();
         generalPopUp.MostrarPopUp("Double reward received!", "You can get double reward " + vecesDoubleReward + " times for today. \n Thank you very much for support this game, you earned double gold and double upgrade material!", "Claim reward");
 
-        string dateTodaystr = PlayerPrefs.GetString("LastDayDoubleRewardChecked", "1/1/1970");
-        if (dateTodaystr == string.Empty)
+        string lastDayStr = PlayerPrefs.GetString("LastDayDoubleRewardChecked", "1/1/1970");
+        if (lastDayStr == string.Empty)
         {
 
         }
         else
         {
-            DateTime dateTimeToday;
-            DateTime.TryParse(dateTodaystr, out dateTimeToday);
+            DateTime lastDay;
+            DateTime.TryParse(lastDayStr, out lastDay);
         }
       
         // Saves to the cloud after the rewards are activated.
@@ -109,13 +109,13 @@ public class GameAds : MonoBehaviour
         int vecesDoubleReward = 5;
 
         //We get the date
-        string dateTodaystr = PlayerPrefs.GetString("DoubleRewardLastDay", string.Empty);
-        DateTime dateTimeToday;
-        DateTime.TryParse(dateTodaystr, out dateTimeToday);
+        string lastDayStr = PlayerPrefs.GetString("DoubleRewardLastDay", string.Empty);
+        DateTime lastDay;
+        DateTime.TryParse(lastDayStr, out lastDay);
         //We get the current date time
         DateTime dateTimeNow=DateTime.Now;
         //Diferent day=new day
-        if (dateTimeNow.Date != dateTimeToday.Date)
+        if (dateTimeNow.Date != lastDay.Date)
         {
             vecesDoubleReward = 5;
             PlayerPrefs.SetInt("TimesWatchedDoubleRewardToday", 5);
