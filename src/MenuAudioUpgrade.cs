@@ -10,9 +10,6 @@ public class MenuAudioUpgrade : MonoBehaviour
     public AudioClip[] musicaClips, menuClick1Clip, menuClick2Clip, menuClick3Clip, backClickClip, buyActionClip, lockedClip, upgradeClip;
     public AudioClip[] transitionClips;
 
-    /// <summary>
-    /// Not called by the shown code.
-    /// </summary>
     public MenuAudioUpgrade() { }
 
     public AudioClip GetTransitionClip()

@@ -149,7 +149,7 @@ public class MenuManager : MonoBehaviour{
         if (!alreadyPlaying)
         {
             StartCoroutine(WaitUntilPlay());
-            // The flag is never reset in the code shown, so this menu can start play only once.
+            // The flag is never reset, so this menu can start play only once.
             alreadyPlaying = true;
         }
     }

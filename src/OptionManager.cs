@@ -25,7 +25,7 @@ public class OptionManager : MonoBehaviour
     /// </summary>
     private AndroidManager androidManager;
     /// <summary>
-    /// Never assigned in the shown code.
+    /// Never assigned.
     /// </summary>
     private iOsManager iOsManager;
     public float scrollToBottomSeed = 0.05f;
