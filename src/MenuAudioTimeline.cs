@@ -14,11 +14,11 @@ public class MenuAudioTimeline : MonoBehaviour {
 
     public void PonerClipTransition(AudioClip clip)
     {
-        foreach(PlayableDirector direcotor in transitionDirector)
+        foreach(PlayableDirector director in transitionDirector)
         {
             // Stopped first so the clip change applies the next time the director plays.
-            direcotor.Stop();
-            TimelineAsset myTimeline = direcotor.playableAsset as TimelineAsset;
+            director.Stop();
+            TimelineAsset myTimeline = director.playableAsset as TimelineAsset;
 
             foreach (TrackAsset track in myTimeline.GetOutputTracks() )
             {
