@@ -27,7 +27,7 @@ public class CloudOnceManager : MonoBehaviour
         // Handlers are attached after Initialize, so a callback fired inside Initialize itself
         // reaches none of them.
         Cloud.OnNewCloudValues += OnCloudLoad;
-        Cloud.OnSignInFailed += OnSingInFail;
+        Cloud.OnSignInFailed += OnSignInFail;
         Cloud.OnSignedInChanged += OnPlayerSwitch;
     }
 
@@ -35,18 +35,18 @@ public class CloudOnceManager : MonoBehaviour
     {
         // Cloud's events are static: a menu left behind must not answer for the next one.
         Cloud.OnNewCloudValues -= OnCloudLoad;
-        Cloud.OnSignInFailed -= OnSingInFail;
+        Cloud.OnSignInFailed -= OnSignInFail;
         Cloud.OnSignedInChanged -= OnPlayerSwitch;
     }
 
-    private void OnSingInFail()
+    private void OnSignInFail()
     {
         // Clearing the flag stops automatic sign-in on the next launch after a failure.
         PlayerPrefs.SetInt("VecesIntentoLoggInGPlay", 0);
         PlayerPrefs.Save();
         // Unsubscribes after the first failure, so later failures in this session leave the stored
         // flag untouched.
-        Cloud.OnSignInFailed -= OnSingInFail;
+        Cloud.OnSignInFailed -= OnSignInFail;
     }
 
     private void OnPlayerSwitch(bool isSigned)
