@@ -148,13 +148,13 @@ public class NavigationManager : MonoBehaviour
         switch (backButtonState)
         {
             case 0:
-                backButton0 += CloseGeneeralPopUpAds;
+                backButton0 += CloseGeneralPopUpAds;
                 break;
             case 1:
-                backButton1 += CloseGeneeralPopUpAds;
+                backButton1 += CloseGeneralPopUpAds;
                 break;
             default:
-                backButton2 += CloseGeneeralPopUpAds;
+                backButton2 += CloseGeneralPopUpAds;
                 break;
         }
         // The popup's Ok and No buttons call Back, so closing it by button and by the back key go
@@ -163,7 +163,7 @@ public class NavigationManager : MonoBehaviour
         generalPopUp.OnNoButton += Back;
 
     }
-    void CloseGeneeralPopUpAds()
+    void CloseGeneralPopUpAds()
     {
         generalPopUp.OnOkButton -= Back;
         generalPopUp.OnNoButton -= Back;
@@ -172,13 +172,13 @@ public class NavigationManager : MonoBehaviour
         switch (backButtonState)
         {
             case 0:
-                backButton0 -= CloseGeneeralPopUpAds;
+                backButton0 -= CloseGeneralPopUpAds;
                 break;
             case 1:
-                backButton1 -= CloseGeneeralPopUpAds;
+                backButton1 -= CloseGeneralPopUpAds;
                 break;
             default:
-                backButton2 -= CloseGeneeralPopUpAds;
+                backButton2 -= CloseGeneralPopUpAds;
                 break;
         }
 
