@@ -41,11 +41,11 @@ public class LeaderboardController : MonoBehaviour
         try
         {
             long score;
-            string currentLife = PlayerPrefs.GetString("adsHangarRelevant", Utils.Base64Encode("0"));
+            string encoded = PlayerPrefs.GetString("adsHangarRelevant", Utils.Base64Encode("0"));
 
             // A failed parse leaves score at 0, so a corrupt stored value starts the total over
             // from kills alone.
-            long.TryParse(Utils.Base64Decode(currentLife), out score);
+            long.TryParse(Utils.Base64Decode(encoded), out score);
             score += enemiesKilled;
 
             PlayerPrefs.SetString("adsHangarRelevant", Utils.Base64Encode(score.ToString()));
