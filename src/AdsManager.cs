@@ -206,10 +206,10 @@ public class AdsManager : MonoBehaviour
         CloudOnce.Cloud.Storage.Save();
         generalPopUp.MostrarPopUp("Upgrade received!", "Thank you very much for support this game, there is an upgrade as a reward!", "Claim reward");
 		FindObjectOfType<NavigationManager>().OpenGeneralPopUpAds();
-        UpgradeMenu upgrade= FindObjectOfType<UpgradeMenu>();
-        if (upgrade != null)
+        UpgradeMenu upgradeMenu= FindObjectOfType<UpgradeMenu>();
+        if (upgradeMenu != null)
         {
-            upgrade.ActualizarPuntos();
+            upgradeMenu.ActualizarPuntos();
         }
         string datetimeNextAd;
         // The cooldown is stored in local time as DateTime.ToString, and MainUIAds parses it with
