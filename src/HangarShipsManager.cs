@@ -115,8 +115,8 @@ public class HangarShipsManager : MonoBehaviour
         {
             // Each ship has one path unit (cameraMoveQuantity is 1), so ship 3 targets path
             // position 3.
-            float f1 = posicionActual * cameraMoveQuantity;
-            if(virtualCamera.m_PathPosition > f1)
+            float targetPosition = posicionActual * cameraMoveQuantity;
+            if(virtualCamera.m_PathPosition > targetPosition)
             {
                 virtualCamera.m_PathPosition -= Time.deltaTime * speed;
             }
@@ -127,10 +127,10 @@ public class HangarShipsManager : MonoBehaviour
 
             // Snap once within 0.025 of the target so the camera stops instead of stepping back
             // and forth past it.
-            if(Math.Abs(virtualCamera.m_PathPosition - f1) <= 0.025f)
+            if(Math.Abs(virtualCamera.m_PathPosition - targetPosition) <= 0.025f)
             {
                 animarCamera = false;
-                virtualCamera.m_PathPosition = f1;
+                virtualCamera.m_PathPosition = targetPosition;
             }
         }
 
@@ -234,7 +234,7 @@ public class HangarShipsManager : MonoBehaviour
         generalPopUp.OnNoButton -= NoComprarHuecoShip;
         generalPopUp.OnSiButton -= ComprarHuecoShip;
 
-        HangarUpgrade ship = DataContainer.Instance.GetHangarUpgradeByID(6);
+        HangarUpgrade hangarUpgrade = DataContainer.Instance.GetHangarUpgradeByID(6);
         // A throwaway HangarUpgradesAdapter is built only to reuse its purchase logic, then
         // destroyed.
         GameObject dummy = new GameObject();
@@ -242,7 +242,7 @@ public class HangarShipsManager : MonoBehaviour
 
         hua.toastManager = toastManager;
 
-        hua.SetContent(ship);
+        hua.SetContent(hangarUpgrade);
         hua.UpgradearHangarUpgrade();
 
         Destroy(dummy);
@@ -599,16 +599,16 @@ public class HangarShipsManager : MonoBehaviour
     {
         // The FX appears near the first ship, offset from initialPosition.
         Vector3 initialPositionFX = initialPosition + new Vector3(-0.15f, 0.5f, 0.4f);
-        GameObject go = upgradeManager.GetHangarFX();
+        GameObject fxPrefab = upgradeManager.GetHangarFX();
         
 
-        if (go != null)
+        if (fxPrefab != null)
         {
-            GameObject src = Instantiate(go, initialPositionFX, go.transform.rotation);
-            src.transform.SetParent(hangarModelGO.transform, false);
-            spawnedObject.Add(src);
+            GameObject fx = Instantiate(fxPrefab, initialPositionFX, fxPrefab.transform.rotation);
+            fx.transform.SetParent(hangarModelGO.transform, false);
+            spawnedObject.Add(fx);
 
-            hangarFX = src;
+            hangarFX = fx;
         }
     }
 
