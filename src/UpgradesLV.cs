@@ -21,7 +21,7 @@ public class UpgradesLV : MonoBehaviour
     public float distanceBetweenCells = 600.0f;
     public float offsetCells = 200.0f;
 
-    private List<Upgrade> listaGraphicos;
+    private List<Upgrade> listaUpgrades;
     private Dictionary<int, List<Upgrade>> upgradeRowList;
     private Dictionary<int, Vector2> upgradePositionsList;
     private int maxRows;
@@ -30,30 +30,30 @@ public class UpgradesLV : MonoBehaviour
     {
         upgradeRowList = new Dictionary<int, List<Upgrade>>();
         maxRows = 0;
-        listaGraphicos = new List<Upgrade>();
+        listaUpgrades = new List<Upgrade>();
 
         // Ordenamos las mejoras.
-        foreach (Upgrade a in UpgradeEngine.Instance.upgrades)
+        foreach (Upgrade upgrade in UpgradeEngine.Instance.upgrades)
         {
-            if (a.tipo == tipo)
+            if (upgrade.tipo == tipo)
             {
-                listaGraphicos.Add(a);
-                if (a.rowPosition > maxRows)
+                listaUpgrades.Add(upgrade);
+                if (upgrade.rowPosition > maxRows)
                 {
-                    maxRows = a.rowPosition;
+                    maxRows = upgrade.rowPosition;
                 }
 
-                if (!upgradeRowList.ContainsKey(a.rowPosition))
+                if (!upgradeRowList.ContainsKey(upgrade.rowPosition))
                 {
                     List<Upgrade> row = new List<Upgrade>();
-                    row.Add(a);
-                    upgradeRowList.Add(a.rowPosition, row);
+                    row.Add(upgrade);
+                    upgradeRowList.Add(upgrade.rowPosition, row);
                 }
                 else
                 {
                     List<Upgrade> row;
-                    upgradeRowList.TryGetValue(a.rowPosition, out row);
-                    row.Add(a);
+                    upgradeRowList.TryGetValue(upgrade.rowPosition, out row);
+                    row.Add(upgrade);
                 }
             }
         }
@@ -132,7 +132,7 @@ public class UpgradesLV : MonoBehaviour
     /// </summary>
     private void Addlines()
     {
-        foreach (Upgrade lineUpgrade in listaGraphicos)
+        foreach (Upgrade lineUpgrade in listaUpgrades)
         {
             Vector2 startPoint;
             Vector2 endPoint;
@@ -164,10 +164,10 @@ public class UpgradesLV : MonoBehaviour
     private void DrawLine(Vector2 pointB, Vector2 pointA, bool isLocked)
     {
         // Nueva linea.
-        GameObject lineaPrefab = Object.Instantiate(linePrefab, lineContentPanel.transform) as GameObject;
+        GameObject linea = Object.Instantiate(linePrefab, lineContentPanel.transform) as GameObject;
 
         // Tamaño de la linea.
-        RectTransform rect = lineaPrefab.GetComponent<RectTransform>();
+        RectTransform rect = linea.GetComponent<RectTransform>();
 
         // Calculo de la distancia entre los pivotes para calcular el angulo // pointB-pointA
         Vector2 direction = pointB - pointA;
@@ -187,7 +187,7 @@ public class UpgradesLV : MonoBehaviour
         // to -90°.
         rect.localRotation = Quaternion.Euler(0, 0, angle);
 
-        LineUpgradeAdapter lineUpgradeAdapter = lineaPrefab.GetComponent<LineUpgradeAdapter>();
+        LineUpgradeAdapter lineUpgradeAdapter = linea.GetComponent<LineUpgradeAdapter>();
         lineUpgradeAdapter.SetLocked(isLocked);
     }
 }
