@@ -25,10 +25,10 @@ public class UpgradeEngine : ScriptableObject
             // already loaded, and creates an empty one only when none exists.
             if (!_instance)
             {
-                UpgradeEngine[] gc = Resources.FindObjectsOfTypeAll<UpgradeEngine>();
-                if (gc.Length > 0)
+                UpgradeEngine[] engines = Resources.FindObjectsOfTypeAll<UpgradeEngine>();
+                if (engines.Length > 0)
                 {
-                    _instance = gc[0];
+                    _instance = engines[0];
                 }
             }
 
