@@ -18,7 +18,7 @@ public class HangarListUpgrade : MonoBehaviour
     public Color endColor;
 
 
-    int hangarListUpgrade;
+    int hangarListUpgradeLevel;
 
     // Start is called before the first frame update
     void Start()
@@ -28,7 +28,7 @@ public class HangarListUpgrade : MonoBehaviour
 
     public void AplicarUpgrades()
     {
-        hangarListUpgrade = UpgradeEngine.Instance.GetUpgradeSelectedLevel(20);
+        hangarListUpgradeLevel = UpgradeEngine.Instance.GetUpgradeSelectedLevel(20);
 
         PonerBackground();
         PonerCabecera();
@@ -48,29 +48,29 @@ public class HangarListUpgrade : MonoBehaviour
         int adapterPlace = 0;
         int btnPlace = 0;
 
-        if(hangarListUpgrade >= 4)
+        if(hangarListUpgradeLevel >= 4)
         {
             adapterPlace = 1;
         }
-        if(hangarListUpgrade >= 7)
+        if(hangarListUpgradeLevel >= 7)
         {
             adapterPlace = 2;
             btnTextColor = endColor;
         }
-        if(hangarListUpgrade >= 8)
+        if(hangarListUpgradeLevel >= 8)
         {
             btnPlace = 1;
         }
-        if (hangarListUpgrade >= 10)
+        if (hangarListUpgradeLevel >= 10)
         {
             adapterPlace = 3;
         }
-        if (hangarListUpgrade >= 13)
+        if (hangarListUpgradeLevel >= 13)
         {
             btnPlace = 2;
             getBtnTextColor = endColor;
         }
-        if (hangarListUpgrade >= 14)
+        if (hangarListUpgradeLevel >= 14)
         {
             btnPlace = 3;
             getCoinPosition = new Vector2(0,-23.5f);
@@ -105,13 +105,13 @@ public class HangarListUpgrade : MonoBehaviour
     {
         int spritePlace = 0;
 
-        if (hangarListUpgrade >= 9)
+        if (hangarListUpgradeLevel >= 9)
         {
             spritePlace = 3;
-        }else if (hangarListUpgrade >= 6)
+        }else if (hangarListUpgradeLevel >= 6)
         {
             spritePlace = 2;
-        }else if (hangarListUpgrade >= 3)
+        }else if (hangarListUpgradeLevel >= 3)
         {
             spritePlace = 1;
         }
@@ -128,16 +128,16 @@ public class HangarListUpgrade : MonoBehaviour
 
         int spritePlace = 0;
 
-        if (hangarListUpgrade >= 2)
+        if (hangarListUpgradeLevel >= 2)
         {
             spritePlace = 1;
         }
-        if (hangarListUpgrade >= 5)
+        if (hangarListUpgradeLevel >= 5)
         {
             spritePlace = 2;
             colorToUse = endColor;
         }
-        if (hangarListUpgrade >= 11)
+        if (hangarListUpgradeLevel >= 11)
         {
             spritePlace = 3;
         }
@@ -158,10 +158,10 @@ public class HangarListUpgrade : MonoBehaviour
         int spritePlace = 0;
 
         // Level 12 and up uses sprite 2, 4..11 sprite 1, below 4 sprite 0.
-        if (hangarListUpgrade >= 12)
+        if (hangarListUpgradeLevel >= 12)
         {
             spritePlace = 2;
-        }else if (hangarListUpgrade >= 4)
+        }else if (hangarListUpgradeLevel >= 4)
         {
             spritePlace = 1;
         }
