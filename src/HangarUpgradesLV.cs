@@ -64,11 +64,11 @@ public class HangarUpgradesLV : MonoBehaviour {
                 // false keeps the row's local layout instead of its world position.
                 newButton.transform.SetParent(contentPanel, false);
 
-                HangarUpgradesAdapter buttonLevelsAdapter = newButton.GetComponent<HangarUpgradesAdapter>();
+                HangarUpgradesAdapter buttonHangarAdapter = newButton.GetComponent<HangarUpgradesAdapter>();
                 // Managers are handed over before SetContent, because the row's buttons need them.
-                buttonLevelsAdapter.toastManager = toastManager;
-                buttonLevelsAdapter.menuAudioManager = menuAudioManager;
-                buttonLevelsAdapter.SetContent(item);
+                buttonHangarAdapter.toastManager = toastManager;
+                buttonHangarAdapter.menuAudioManager = menuAudioManager;
+                buttonHangarAdapter.SetContent(item);
 
             }
         }

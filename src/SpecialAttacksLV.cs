@@ -62,12 +62,12 @@ public class SpecialAttacksLV : MonoBehaviour
                 GameObject newButton = buttonObjectPool.GetObject();
                 newButton.transform.SetParent(contentPanel, false);
 
-                SpecialAttacksAdapter buttonLevelsAdapter = newButton.GetComponent<SpecialAttacksAdapter>();
+                SpecialAttacksAdapter buttonSpecialAttackAdapter = newButton.GetComponent<SpecialAttacksAdapter>();
                 // Managers are set before SetContent because the buy path uses them without null
                 // checks.
-                buttonLevelsAdapter.toastManager = toastManager;
-                buttonLevelsAdapter.menuAudioManager = menuAudioManager;
-                buttonLevelsAdapter.SetContent(item);
+                buttonSpecialAttackAdapter.toastManager = toastManager;
+                buttonSpecialAttackAdapter.menuAudioManager = menuAudioManager;
+                buttonSpecialAttackAdapter.SetContent(item);
 
             }
         }
