@@ -15,15 +15,15 @@ public class Level {
         CreateLevel(level, -1);
     }
 
-    public Level(int level, int _lastLevelCompleted) {
-        CreateLevel(level, _lastLevelCompleted);
+    public Level(int level, int lastLevelCompleted) {
+        CreateLevel(level, lastLevelCompleted);
     }
 
-    private void CreateLevel(int level, int _lastLevelCompleted) {
+    private void CreateLevel(int level, int lastLevelCompleted) {
         this.level = level;
         // PersistenceType.Highest keeps the maximum when merging cloud and local values.
         stars = new CloudInt("LevelStartQuantity" + level, CloudOnce.PersistenceType.Highest, 0);
-        this.lastLevelCompleted = _lastLevelCompleted;
+        this.lastLevelCompleted = lastLevelCompleted;
 
         // A level unlocks when it is at or below the next one after the last completed; with the
         // default -1, only level 0 or below.
