@@ -58,7 +58,7 @@ public class HangarUpgradesLV : MonoBehaviour {
         {
             for (int i = 0; i < itemList.Length; i++)
             {
-                HangarUpgrade item = (HangarUpgrade)itemList[i];
+                HangarUpgrade item = itemList[i];
 
                 GameObject newButton = buttonObjectPool.GetObject();
                 // false keeps the row's local layout instead of its world position.

@@ -57,7 +57,7 @@ public class SpecialAttacksLV : MonoBehaviour
         {
             for (int i = 0; i < itemList.Length; i++)
             {
-                SpecialAttack item = (SpecialAttack)itemList[i];
+                SpecialAttack item = itemList[i];
 
                 GameObject newButton = buttonObjectPool.GetObject();
                 newButton.transform.SetParent(contentPanel, false);

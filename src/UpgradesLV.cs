@@ -164,7 +164,7 @@ public class UpgradesLV : MonoBehaviour
     private void DrawLine(Vector2 pointB, Vector2 pointA, bool isLocked)
     {
         // Nueva linea.
-        GameObject linea = Object.Instantiate(linePrefab, lineContentPanel.transform) as GameObject;
+        GameObject linea = Object.Instantiate(linePrefab, lineContentPanel.transform);
 
         // Tamaño de la linea.
         RectTransform rect = linea.GetComponent<RectTransform>();
