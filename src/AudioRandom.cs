@@ -26,8 +26,8 @@ public class AudioRandom : MonoBehaviour
         {
             // Gets a random number to decide which song will play next
             int songIndex = UnityEngine.Random.Range(0, MusicClips.Length);
-            (audioSource).clip = MusicClips[songIndex];
-            (audioSource).Play();
+            audioSource.clip = MusicClips[songIndex];
+            audioSource.Play();
         }
     }
 }
