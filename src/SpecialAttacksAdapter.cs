@@ -31,7 +31,6 @@ public class SpecialAttacksAdapter : MonoBehaviour {
         levelTxt.text = "LVL " + specialAttack.nivel.Value + "/" + specialAttack.maxLevel;
         descripcionTxt.text = specialAttack.descripcion;
         this.specialAttack = specialAttack;
-        this.specialAttack = specialAttack;
         if (!specialAttack.ComprobarUnlockHangarUpgrade())
         {
             bloqueado.SetActive(true);
