@@ -93,9 +93,7 @@ public class DailyUpgradeUpgradeManager : MonoBehaviour
             finalBtnText.gameObject.SetActive(true);
         }
 
-        Sprite spriteToUse = spriteBtns[spritePlace];
-
-        btnImg.sprite = spriteToUse;
+        btnImg.sprite = spriteBtns[spritePlace];
         initialBtnText.color = colorToUse;
         finalBtnText.color = colorToUse;
     }
