@@ -96,7 +96,7 @@ public class MenuManager : MonoBehaviour{
         CloudOnce.Internal.DataManager.SaveToDisk();
 
         // Mode 0 marks the tutorial run; -1 is area mode and 1 is story mode.
-        PlayerPrefs.SetInt("CurrentModeSelected", 0);
+        PlayerPrefs.SetInt("CurrentModeSelected", ModeController.MODO_TUTORIAL);
         PlayerPrefs.Save();
         SceneManager.LoadSceneAsync("Game");
     }
@@ -122,7 +122,7 @@ public class MenuManager : MonoBehaviour{
     {
         if (!alreadyPlaying)
         {
-            PlayerPrefs.SetInt("CurrentModeSelected", -1);
+            PlayerPrefs.SetInt("CurrentModeSelected", ModeController.MODO_NEWAREAS);
             PlayerPrefs.Save();
 
             Play();
@@ -133,7 +133,7 @@ public class MenuManager : MonoBehaviour{
     {
         if (!alreadyPlaying)
         {
-            PlayerPrefs.SetInt("CurrentModeSelected", 1);
+            PlayerPrefs.SetInt("CurrentModeSelected", ModeController.MODO_HISTORIA);
             PlayerPrefs.SetInt("CurrentLevelToPlay", level);
             PlayerPrefs.Save();
 

@@ -90,7 +90,7 @@ public class OptionManager : MonoBehaviour
             // Resetting the tutorial step to 0 and the mode to 0 makes the Game scene start in
             // tutorial mode.
             PlayerPrefs.SetInt("PasoTutorialReal", 0);
-            PlayerPrefs.SetInt("CurrentModeSelected", 0);
+            PlayerPrefs.SetInt("CurrentModeSelected", ModeController.MODO_TUTORIAL);
 
             PlayerPrefs.Save();
             SceneManager.LoadSceneAsync("Game");
