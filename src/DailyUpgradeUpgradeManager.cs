@@ -26,7 +26,7 @@ public class DailyUpgradeUpgradeManager : MonoBehaviour
     /// </summary>
     public void AplicarUpgrades()
     {
-        upgradeLevel = UpgradeEngine.Instance.GetUpgradeSelectedLevel(66);
+        upgradeLevel = UpgradeEngine.Instance.GetUpgradeSelectedLevel((int)Upgrade.UpgradeTypeID.DAILY_UPGRADE_UI);
 
         PonerBackground();
         PonerBotones();

@@ -28,7 +28,7 @@ public class HangarListUpgrade : MonoBehaviour
 
     public void AplicarUpgrades()
     {
-        hangarListUpgradeLevel = UpgradeEngine.Instance.GetUpgradeSelectedLevel(20);
+        hangarListUpgradeLevel = UpgradeEngine.Instance.GetUpgradeSelectedLevel((int)Upgrade.UpgradeTypeID.SHIP_LIST_UI);
 
         PonerBackground();
         PonerCabecera();

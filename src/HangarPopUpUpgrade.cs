@@ -32,7 +32,7 @@ public class HangarPopUpUpgrade : MonoBehaviour
     {
         // Read once per call, so calling AplicarUpgrades again after the selection changes
         // restyles the pop-up.
-        popUpUpgradeLevel = UpgradeEngine.Instance.GetUpgradeSelectedLevel(18);
+        popUpUpgradeLevel = UpgradeEngine.Instance.GetUpgradeSelectedLevel((int)Upgrade.UpgradeTypeID.POP_UP_UI);
 
         PonerCandado();
         PonerBackground();

@@ -28,7 +28,7 @@ public class HangarShipInfoUpgrade : MonoBehaviour
 
     public void AplicarUpgrades()
     {
-        shipInfoUpgradeLevel = UpgradeEngine.Instance.GetUpgradeSelectedLevel(19);
+        shipInfoUpgradeLevel = UpgradeEngine.Instance.GetUpgradeSelectedLevel((int)Upgrade.UpgradeTypeID.SHIP_INFO_UI);
 
         PonerBackground();
         PonerBackBtn();

@@ -501,7 +501,7 @@ public class HangarShipsManager : MonoBehaviour
     private void PrepareLights()
     {
         // The extra lights appear only at level 7 or higher of selected upgrade 10.
-        int levelLights = UpgradeEngine.Instance.GetUpgradeSelectedLevel(10);
+        int levelLights = UpgradeEngine.Instance.GetUpgradeSelectedLevel((int)Upgrade.UpgradeTypeID.HANGAR_SHIP_MODEL);
 
         if (levelLights >= 7)
         {
@@ -557,7 +557,7 @@ public class HangarShipsManager : MonoBehaviour
     [ContextMenu("AumentarUpgrade")]
     public void AumentarUpgrade()
     {
-        Upgrade u = UpgradeEngine.Instance.GetUpgrade(8);
+        Upgrade u = UpgradeEngine.Instance.GetUpgrade((int)Upgrade.UpgradeTypeID.HANGAR_DECORATION);
 
         u.MasLevelSelect();
 
@@ -567,7 +567,7 @@ public class HangarShipsManager : MonoBehaviour
     [ContextMenu("DisminuirUpgrade")]
     public void DisminuirUpgrade()
     {
-        Upgrade u = UpgradeEngine.Instance.GetUpgrade(8);
+        Upgrade u = UpgradeEngine.Instance.GetUpgrade((int)Upgrade.UpgradeTypeID.HANGAR_DECORATION);
 
         u.MenosLevelSelect();
 

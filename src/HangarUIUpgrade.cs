@@ -34,14 +34,14 @@ public class HangarUIUpgrade : MonoBehaviour
     [ContextMenu("TestSiguienteUpgrade")]
     public void TestSiguienteUpgrade()
     {
-        Upgrade testUpgrade = UpgradeEngine.Instance.GetUpgrade(9);
+        Upgrade testUpgrade = UpgradeEngine.Instance.GetUpgrade((int)Upgrade.UpgradeTypeID.HANGAR_UI_COLOR);
         testUpgrade.MasLevelSelect();
         AplicarUpgrades();
     }
     [ContextMenu("TestAnteriorUpgrade")]
     public void TestAnteriorUpgrade()
     {
-        Upgrade testUpgrade = UpgradeEngine.Instance.GetUpgrade(9);
+        Upgrade testUpgrade = UpgradeEngine.Instance.GetUpgrade((int)Upgrade.UpgradeTypeID.HANGAR_UI_COLOR);
         testUpgrade.MenosLevelSelect();
         AplicarUpgrades();
     }
@@ -51,7 +51,7 @@ public class HangarUIUpgrade : MonoBehaviour
     
     public void AplicarUpgrades()
     {
-        hangarUIUpgradelevel = UpgradeEngine.Instance.GetUpgradeSelectedLevel(9);
+        hangarUIUpgradelevel = UpgradeEngine.Instance.GetUpgradeSelectedLevel((int)Upgrade.UpgradeTypeID.HANGAR_UI_COLOR);
 
         PonerSuelo();
         PonerPared();

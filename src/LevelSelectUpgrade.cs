@@ -23,7 +23,7 @@ public class LevelSelectUpgrade : MonoBehaviour
 
     public void AplicarUpgrades()
     {
-        upgradeLevel = UpgradeEngine.Instance.GetUpgradeSelectedLevel(65);
+        upgradeLevel = UpgradeEngine.Instance.GetUpgradeSelectedLevel((int)Upgrade.UpgradeTypeID.LEVEL_SELECT_UI);
         PonerBackground();
         PonerAdapter();
     }

@@ -22,7 +22,7 @@ public class ModeSelectUpgrade : MonoBehaviour
 
     public void AplicarUpgrades()
     {
-        upgradeLevel = UpgradeEngine.Instance.GetUpgradeSelectedLevel(17);
+        upgradeLevel = UpgradeEngine.Instance.GetUpgradeSelectedLevel((int)Upgrade.UpgradeTypeID.MODE_SELECT_UI);
 
         PonerBackgrounds();
         PonerBackBtn();

@@ -44,7 +44,7 @@ public class OptionUpgrade : MonoBehaviour
     {
         // The level is re-read on every call, so calling AplicarUpgrades again picks up a newly
         // selected level.
-        upgradeLevel = UpgradeEngine.Instance.GetUpgradeSelectedLevel(23);
+        upgradeLevel = UpgradeEngine.Instance.GetUpgradeSelectedLevel((int)Upgrade.UpgradeTypeID.OPTION_UI);
 
 
         PonerBackgrounds();

@@ -36,7 +36,7 @@ public class PlanetSelectUpgrade : MonoBehaviour
 
 	public void AplicarUpgrades()
 	{
-		upgradeLevel = UpgradeEngine.Instance.GetUpgradeSelectedLevel(64);
+		upgradeLevel = UpgradeEngine.Instance.GetUpgradeSelectedLevel((int)Upgrade.UpgradeTypeID.PLANET_SELECT_UI);
 
 		PonerCabecera();
 		PonerFlechas();

@@ -27,7 +27,7 @@ public class SelectUpgradeUpgrade : MonoBehaviour
 
     public void AplicarUpgrades()
     {
-        upgradeLevel = UpgradeEngine.Instance.GetUpgradeSelectedLevel(22);
+        upgradeLevel = UpgradeEngine.Instance.GetUpgradeSelectedLevel((int)Upgrade.UpgradeTypeID.UPGRADE_SELECT_UI);
 
 
         PonerBackgrounds();
