@@ -52,17 +52,17 @@ public class MainUIStorytTellerManager : MonoBehaviour{
         switch (tutorialStep)
         {
             case 0:
-                storyTeller.SetCharacter(1);
+                storyTeller.SetCharacter(StoryTeller.PHONE);
                 storyTeller.SetText("Welcome to Upgrade the game 3! I am your device and I will help you... again!");
                 break;
             case 1:
-                storyTeller.SetCharacter(1);
+                storyTeller.SetCharacter(StoryTeller.PHONE);
                 storyTeller.SetText("We need to upgrade everything! I will give you a quick tour");
                 break;
             case 2:
                 Resaltar(upgradesBtnGO);
 
-                storyTeller.SetCharacter(1);
+                storyTeller.SetCharacter(StoryTeller.PHONE);
                 storyTeller.SetText("There you can upgrade everything. All upgrades are divided into categories");
                 break;
             case 3:
@@ -72,14 +72,14 @@ public class MainUIStorytTellerManager : MonoBehaviour{
 
                 Resaltar(hangarBtnGO);
 
-                storyTeller.SetCharacter(1);
+                storyTeller.SetCharacter(StoryTeller.PHONE);
                 storyTeller.SetText("Here you can improve and change your ships and the special attacks!");
                 break;
             case 4:
                 hangarBtnGO.transform.SetParent(lastParent, false);
                 Resaltar(playBtnGO);
 
-                storyTeller.SetCharacter(1);
+                storyTeller.SetCharacter(StoryTeller.PHONE);
                 storyTeller.SetText("Explore new areas, get upgrade points, find $ to improve your ships and special attacks. We will save the world once more!");
 
                 break;
