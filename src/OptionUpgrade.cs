@@ -57,34 +57,34 @@ public class OptionUpgrade : MonoBehaviour
 
     public void PonerSliderAndToggle()
     {
-        int auxInt = 0;
+        int spritePlace = 0;
         toggleBgImg.color = Color.black;
         // Level 9 and above switches to the second sprite set and a white toggle background. Every
         // sprite array here needs at least two entries.
         if (upgradeLevel >= 9)
         {
             toggleBgImg.color = Color.white;
-            auxInt = 1;
+            spritePlace = 1;
         }
 
 
         foreach (var img in sliderBG)
         {
-			img.sprite = spriteSliderBG[auxInt];
+			img.sprite = spriteSliderBG[spritePlace];
         }
 
-		toggleBgImg.sprite = spriteToggleBg[auxInt];
-		checkImg.sprite = spriteCheck[auxInt];
-		scrollToBottom.sprite = spriteScrollToBottom[auxInt];
+		toggleBgImg.sprite = spriteToggleBg[spritePlace];
+		checkImg.sprite = spriteCheck[spritePlace];
+		scrollToBottom.sprite = spriteScrollToBottom[spritePlace];
     }
 
     public void PonerTextos()
     {
         bool isText = true;
-        Color auxColor = initialTextColor;
+        Color colorToUse = initialTextColor;
         if (upgradeLevel >= 5)
         {
-            auxColor = Color.white;
+            colorToUse = Color.white;
         }
 
         // From level 11 the legacy Text objects are hidden and the TextMeshPro ones shown. The
@@ -98,7 +98,7 @@ public class OptionUpgrade : MonoBehaviour
         foreach (var text in allText)
         {
             text.gameObject.SetActive(isText);
-            text.color = auxColor;
+            text.color = colorToUse;
 
         }
 
@@ -111,88 +111,88 @@ public class OptionUpgrade : MonoBehaviour
 
     public void PonerBotones()
     {
-        Color auxTextColor = Color.black;
+        Color textColorToUse = Color.black;
 
-        int auxInt = 0;
+        int spritePlace = 0;
         // The checks run in ascending order and later ones overwrite earlier ones. Level 10 gives
         // index 4, so spriteBtns needs five entries.
         if (upgradeLevel >= 3)
         {
-            auxInt = 1;
+            spritePlace = 1;
         }
 
         if (upgradeLevel >= 6)
         {
-            auxInt = 2;
-            auxTextColor = Color.white;
+            spritePlace = 2;
+            textColorToUse = Color.white;
 
         }
 
         if (upgradeLevel >= 8)
         {
-            auxInt = 3;
+            spritePlace = 3;
         }
 
         if (upgradeLevel >= 10)
         {
-            auxInt = 4;
+            spritePlace = 4;
         }
 
         foreach (var btn in allBtns)
         {
-            btn.sprite = spriteBtns[auxInt];
+            btn.sprite = spriteBtns[spritePlace];
         }
 
         foreach (var txt in allBtnText)
         {
-            txt.color = auxTextColor;
+            txt.color = textColorToUse;
         }
     }
 
     public void PonerBackBtn()
     {
-        int aux = 0;
+        int spritePlace = 0;
         // Level 12 and above gives index 2, levels 4 to 11 give index 1, and anything lower gives
         // 0.
         if (upgradeLevel >= 12)
-            aux = 2;
+            spritePlace = 2;
         else if (upgradeLevel >= 4)
-            aux = 1;
+            spritePlace = 1;
 
 
-        backBtn.sprite = backBtnsSprite[aux];
+        backBtn.sprite = backBtnsSprite[spritePlace];
     }
 
     public void PonerBackgrounds()
     {
-        int auxInt = 0;
-        int auxIntTransform = 0;
+        int spritePlace = 0;
+        int transformPlace = 0;
         if (upgradeLevel >= 2)
         {
-            auxInt = 1;
+            spritePlace = 1;
         }
         if (upgradeLevel >= 5)
         {
-            auxInt = 2;
+            spritePlace = 2;
         }
         // From level 7 the viewport copies the layout of the second template RectTransform, so
         // scrollTransform needs two entries.
         if (upgradeLevel >= 7)
         {
-            auxIntTransform = 1;
-            auxInt = 3;
+            transformPlace = 1;
+            spritePlace = 3;
         }
 
 
 
 
-        backgroundImg.sprite = backgroundsSprite[auxInt];
+        backgroundImg.sprite = backgroundsSprite[spritePlace];
         // anchoredPosition and sizeDelta are written after the offsets, so those two values win if
         // they disagree with the offsets.
-        scrollViewPort.anchoredPosition = scrollTransform[auxIntTransform].anchoredPosition;
-        scrollViewPort.offsetMax = scrollTransform[auxIntTransform].offsetMax;
-        scrollViewPort.offsetMin = scrollTransform[auxIntTransform].offsetMin;
-        scrollViewPort.sizeDelta = scrollTransform[auxIntTransform].sizeDelta;
+        scrollViewPort.anchoredPosition = scrollTransform[transformPlace].anchoredPosition;
+        scrollViewPort.offsetMax = scrollTransform[transformPlace].offsetMax;
+        scrollViewPort.offsetMin = scrollTransform[transformPlace].offsetMin;
+        scrollViewPort.sizeDelta = scrollTransform[transformPlace].sizeDelta;
 
     }
 }

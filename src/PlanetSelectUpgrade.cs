@@ -50,7 +50,7 @@ public class PlanetSelectUpgrade : MonoBehaviour
 	{
 		bool isActivated = false;
 
-		Mesh auxMesh = quadMesh;
+		Mesh meshToUse = quadMesh;
 		// Components are collected from every child of planetasBaseGO, including children that are
 		// not the planets themselves.
 		MeshFilter[] meshes = planetasBaseGO.GetComponentsInChildren<MeshFilter>();
@@ -59,7 +59,7 @@ public class PlanetSelectUpgrade : MonoBehaviour
 
 		if (upgradeLevel >= 2)
 		{
-			auxMesh = sphereMesh;
+			meshToUse = sphereMesh;
 		}
 
 
@@ -85,7 +85,7 @@ public class PlanetSelectUpgrade : MonoBehaviour
 
 		foreach (var mesh in meshes)
 		{
-			mesh.mesh = auxMesh;
+			mesh.mesh = meshToUse;
 
 		}
 	}
@@ -100,10 +100,10 @@ public class PlanetSelectUpgrade : MonoBehaviour
 		btnText.gameObject.SetActive(true);
 
 
-		Color auxColor = Color.black;
+		Color colorToUse = Color.black;
 		if (upgradeLevel >= 5)
 		{
-			auxColor = Color.white;
+			colorToUse = Color.white;
 		}
 
 		if (upgradeLevel >= 9)
@@ -117,91 +117,91 @@ public class PlanetSelectUpgrade : MonoBehaviour
 			titleTxt.gameObject.SetActive(false);
 		}
 
-		titleTxt.color = auxColor;
-		btnText.color = auxColor;
+		titleTxt.color = colorToUse;
+		btnText.color = colorToUse;
 	}
 
 	public void PonerLock()
 	{
-		int auxInt = 0;
+		int spritePlace = 0;
 		if (upgradeLevel >= 4)
 		{
-			auxInt++;
+			spritePlace++;
 		}
 
-		lockImg.sprite = lockSprites[auxInt];
+		lockImg.sprite = lockSprites[spritePlace];
 	}
 	public void PonerBoton()
 	{
-		int auxInt = 0;
+		int spritePlace = 0;
 
 		// This branch chain goes from high to low, so the first matching threshold wins. Level 9
 		// and above uses index 4, so btnSprite and cabeceraSprite need five entries.
 		if (upgradeLevel >= 9)
 		{
-			auxInt = 4;
+			spritePlace = 4;
 		}
 		else if (upgradeLevel >= 8)
 		{
-			auxInt = 3;
+			spritePlace = 3;
 		}
 		else if (upgradeLevel >= 5)
 		{
-			auxInt = 2;
+			spritePlace = 2;
 		}
 		else if (upgradeLevel >= 3)
 		{
-			auxInt = 1;
+			spritePlace = 1;
 		}
 
 
-		btnImg.sprite = btnSprite[auxInt];
+		btnImg.sprite = btnSprite[spritePlace];
 
 
 	}
 	public void PonerCabecera()
 	{
-		int auxInt = 0;
+		int spritePlace = 0;
 		
 		if (upgradeLevel >= 9)
 		{
-			auxInt = 4;
+			spritePlace = 4;
 		}
 		else if (upgradeLevel >= 8)
 		{
-			auxInt = 3;
+			spritePlace = 3;
 		}
         else if (upgradeLevel >= 5)
         {
-            auxInt = 2;
+            spritePlace = 2;
         }
         else if (upgradeLevel >= 3)
         {
-            auxInt = 1;
+            spritePlace = 1;
         }
 
-        cabeceraImg.sprite = cabeceraSprite[auxInt];
+        cabeceraImg.sprite = cabeceraSprite[spritePlace];
 
 
 	}
 	public void PonerFlechas()
 	{
-		int auxInt = 0;
+		int spritePlace = 0;
 		if (upgradeLevel >= 7)
 		{
-			auxInt = 2;
+			spritePlace = 2;
 
 		}
 		else if (upgradeLevel >= 4)
 		{
-			auxInt = 1;
+			spritePlace = 1;
 
 		}
 
 
 		foreach (var img in flechasImg)
 		{
-			img.sprite = flechasBtnsSprite[auxInt];
+			img.sprite = flechasBtnsSprite[spritePlace];
 		}
 	}
 

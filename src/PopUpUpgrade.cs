@@ -51,106 +51,106 @@ public class PopUpUpgrade : MonoBehaviour
     }
     public void PonerTextos()
     {
-        RectTransform auxTransform = textBtnStartPosition;
+        RectTransform textPosition = textBtnStartPosition;
 
-        Color auxColor = Color.black;
+        Color colorToUse = Color.black;
 
         if (upgradeLevel >= 5)
         {
-            auxColor = Color.white;
+            colorToUse = Color.white;
 
         }
         
         foreach (var txt in textos)
         {
-            txt.color = auxColor;
+            txt.color = colorToUse;
 
         }
         // The colour is reset here because the button labels turn white at level 7, later than the
         // body texts at level 5.
-        auxColor = Color.black;
+        colorToUse = Color.black;
         if (upgradeLevel >= 7)
         {
-            auxColor = Color.white;
+            colorToUse = Color.white;
 
         }
         if (upgradeLevel >= 9)
         {
-            auxTransform = textBtnEndPosition;
+            textPosition = textBtnEndPosition;
 
         }
 
         foreach (var txt in btnText)
         {
-            txt.color = auxColor;
+            txt.color = colorToUse;
             // Only anchoredPosition is copied from the template, not its size or anchors.
-            txt.rectTransform.anchoredPosition = auxTransform.anchoredPosition;
+            txt.rectTransform.anchoredPosition = textPosition.anchoredPosition;
 
         }
     }
 
     public void PonerBoton()
     {
-        // auxColor is computed here but never applied.
-        Color auxColor = Color.black;
+        // colorToUse is computed here but never applied.
+        Color colorToUse = Color.black;
 
-        int auxInt = 0;
+        int spritePlace = 0;
         if (upgradeLevel >= 4)
         {
-            auxInt = 1;
+            spritePlace = 1;
         }
 
         if (upgradeLevel >= 7)
         {
-            auxInt = 2;
-            auxColor = Color.white;
+            spritePlace = 2;
+            colorToUse = Color.white;
 
         }
 
         if (upgradeLevel >= 9)
         {
-            auxInt = 3;
+            spritePlace = 3;
         }
 
         foreach (var btn in btns)
         {
-            btn.sprite = spriteBtns[auxInt];
+            btn.sprite = spriteBtns[spritePlace];
         }
     }
 
     public void PonerBackBtn()
     {
-        int aux = 0;
+        int spritePlace = 0;
         // Level 6 and above gives index 2 and levels 3 to 5 give index 1, so backBtnsSprite needs
         // three entries.
         if (upgradeLevel >= 6)
-            aux = 2;
+            spritePlace = 2;
         else if (upgradeLevel >= 3)
-            aux = 1;
+            spritePlace = 1;
 
 
-        backBtns.sprite = backBtnsSprite[aux];
+        backBtns.sprite = backBtnsSprite[spritePlace];
     }
 
     public void PonerBackgrounds()
     {
-        int aux = 0;
+        int spritePlace = 0;
         if (upgradeLevel >= 2)
         {
-            aux = 1;
+            spritePlace = 1;
         }
         if (upgradeLevel >= 5)
         {
-            aux = 2;
+            spritePlace = 2;
         }
         if (upgradeLevel >= 8)
         {
-            aux = 3;
+            spritePlace = 3;
         }
 
 
 
 
-        backgroundImg.sprite = backgroundsSprite[aux];
+        backgroundImg.sprite = backgroundsSprite[spritePlace];
     }
 }

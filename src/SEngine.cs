@@ -83,7 +83,7 @@ public class SEngine : ScriptableObject
     public int CalcularMaximoExperenciaParaNivel(int nivel)
     {
         int maxExp = 0;
-        int aux = 0;
+        int lowerLevelsIncrease = 0;
 
         int initialMaxExp = 600;
         int increasePerLevel = 25;
@@ -97,12 +97,12 @@ public class SEngine : ScriptableObject
             maxExp = initialMaxExp + (nivel * increasePerLevel);
         } else if (nivel <= increaseTreeshold2)
         {
-            aux = increaseTreeshold1 * increasePerLevel;
-            maxExp = initialMaxExp + aux + (nivel - increaseTreeshold1) * maxIncreasePerLevel1;
+            lowerLevelsIncrease = increaseTreeshold1 * increasePerLevel;
+            maxExp = initialMaxExp + lowerLevelsIncrease + (nivel - increaseTreeshold1) * maxIncreasePerLevel1;
         } else
         {
-            aux = (increaseTreeshold1 * increasePerLevel) + ((increaseTreeshold2 - increaseTreeshold1) * maxIncreasePerLevel1);
-            maxExp = initialMaxExp + aux + ((nivel - increaseTreeshold2) * maxIncreasePerLevel2);
+            lowerLevelsIncrease = (increaseTreeshold1 * increasePerLevel) + ((increaseTreeshold2 - increaseTreeshold1) * maxIncreasePerLevel1);
+            maxExp = initialMaxExp + lowerLevelsIncrease + ((nivel - increaseTreeshold2) * maxIncreasePerLevel2);
         }
 
         return maxExp;

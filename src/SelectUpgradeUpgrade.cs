@@ -37,69 +37,69 @@ public class SelectUpgradeUpgrade : MonoBehaviour
 
     public void PonerBoton()
     {
-        Color auxColor = Color.black;
+        Color colorToUse = Color.black;
 
-        int auxInt = 0;
+        int spritePlace = 0;
         if (upgradeLevel >= 4)
         {
-            auxInt = 1;
+            spritePlace = 1;
         }
         if (upgradeLevel >= 6)
         {
-            auxInt = 2;
-            auxColor = Color.white;
+            spritePlace = 2;
+            colorToUse = Color.white;
 
         }
         if (upgradeLevel >= 8)
         {
-            auxInt = 3;
+            spritePlace = 3;
 
         }
 
 
-        upgradeBtnImg.sprite = spriteBtns[auxInt];
-        upgradeBtnText.color = auxColor;
+        upgradeBtnImg.sprite = spriteBtns[spritePlace];
+        upgradeBtnText.color = colorToUse;
     }
 
     public void PonerBackBtn()
     {
-        int aux = 0;
+        int spritePlace = 0;
         // Level 9 and above gives index 2 and levels 3 to 8 give index 1.
         if (upgradeLevel >= 9)
-            aux = 2;
+            spritePlace = 2;
         else if (upgradeLevel >= 3)
-            aux = 1;
+            spritePlace = 1;
 
         foreach (var btn in backBtns)
         {
-            btn.sprite = backBtnsSprite[aux];
+            btn.sprite = backBtnsSprite[spritePlace];
         }
     }
 
     public void PonerBackgrounds()
     {
-        Color auxColor = initialPanelColor;
+        Color colorToUse = initialPanelColor;
 
-        int auxInt = 0;
+        int spritePlace = 0;
         if (upgradeLevel >= 2)
         {
             // Level 2 changes only the tint and keeps sprite index 0. The sprite first changes at
             // level 5.
-            auxInt = 0;
-            auxColor = firstPanelColor;
+            spritePlace = 0;
+            colorToUse = firstPanelColor;
         }
         if (upgradeLevel >= 5)
         {
-            auxInt = 1;
-            auxColor = endPanelColor;
+            spritePlace = 1;
+            colorToUse = endPanelColor;
         }
         if (upgradeLevel >= 7)
         {
-            auxInt = 2;
+            spritePlace = 2;
         }
 
-        backgroundImg.color = auxColor;
-        backgroundImg.sprite = backgroundsSprite[auxInt];
+        backgroundImg.color = colorToUse;
+        backgroundImg.sprite = backgroundsSprite[spritePlace];
 
     }
 }

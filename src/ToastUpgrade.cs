@@ -18,17 +18,17 @@ public class ToastUpgrade : MonoBehaviour
 	
     public void ToastUpgradeAction()
     {
-        Color auxColor;
+        Color colorToUse;
         int level = UpgradeEngine.Instance.GetUpgradeSelectedLevel(7);
 
         // The text turns white from level 3.
         if (level > 2)
         {
-            auxColor = Color.white;
+            colorToUse = Color.white;
         }
         else
-            auxColor = Color.black;
-        toastManager.SetUpgrade(GetToastSprite(), auxColor);
+            colorToUse = Color.black;
+        toastManager.SetUpgrade(GetToastSprite(), colorToUse);
 
     }
 
