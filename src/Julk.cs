@@ -65,13 +65,13 @@ public class Julk : MonoBehaviour
         {
             GenericEnemy enemy = other.GetComponentInParent<GenericEnemy>();
             enemy.Die();
-            AttackAnimaiton();
+            AttackAnimation();
 
             gameAudio.PlayJulkAttack();
         }
     }
 
-    private void AttackAnimaiton()
+    private void AttackAnimation()
     {
         // Clearing both triggers stops one left from an earlier hit from playing after this one.
         animator.ResetTrigger("Attack");
