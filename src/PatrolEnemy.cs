@@ -116,7 +116,7 @@ public class PatrolEnemy : Enemy
     }
 
     //Calculates the quadratic curve of three points
-    private Vector3 QuadraticCruve(Vector3 a, Vector3 b, Vector3 c, float t)
+    private Vector3 QuadraticCurve(Vector3 a, Vector3 b, Vector3 c, float t)
     {
         var p0 = Vector3.Lerp(a, b, t);
         var p1 = Vector3.Lerp(b, c, t);
@@ -134,8 +134,8 @@ public class PatrolEnemy : Enemy
     //curves are touching
     public Vector3 CubicCurve(Vector3 a, Vector3 b, Vector3 c, Vector3 d, float t)
     {
-        var p0 = QuadraticCruve(a, b, c, t);
-        var p1 = QuadraticCruve(b, c, d, t);
+        var p0 = QuadraticCurve(a, b, c, t);
+        var p1 = QuadraticCurve(b, c, d, t);
         return Vector3.Lerp(p0, p1, t);
     }
 }
