@@ -126,7 +126,7 @@ public class Launcher : Enemy
             switch (randomAtacke)
             {
                 case 0:
-                    InsntanciateSpaceVigil();
+                    InstantiateSpaceVigil();
                     break;
                 case 1:
                     Shoot();
@@ -155,7 +155,7 @@ public class Launcher : Enemy
         this.gameAudio.PlayEnemeyShoot();
     }
 
-    private void InsntanciateSpaceVigil()
+    private void InstantiateSpaceVigil()
     {
         enemyController.InstantiateEnemy(
             spaceVigilPrefab,
