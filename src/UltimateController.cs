@@ -10,7 +10,7 @@ public class UltimateController : MonoBehaviour
     private bool isReady;
     private bool isActive;
     
-    private float nextTimeDesactviate;
+    private float nextTimeDesactivate;
     
     private PlayerController playerController;
     private float multiplier = 1;
@@ -42,7 +42,7 @@ public class UltimateController : MonoBehaviour
         {
             // Uses time since level load, which follows timeScale, so a pause stretches the
             // ultimate.
-            if (Time.timeSinceLevelLoad > nextTimeDesactviate)
+            if (Time.timeSinceLevelLoad > nextTimeDesactivate)
             {
                 DesactivarUltimate();
             }
@@ -100,7 +100,7 @@ public class UltimateController : MonoBehaviour
         {
             ultimateUseAS.Play();
             // With 2000 ms the ultimate ends 2 seconds of game time later.
-            nextTimeDesactviate = Time.timeSinceLevelLoad + msUltimateDuration / 1000f;
+            nextTimeDesactivate = Time.timeSinceLevelLoad + msUltimateDuration / 1000f;
             gameplayUiFxUpgrade.UltimateUsado();
             playerController.ActivarUltimate();
             isActive = true;
