@@ -274,14 +274,14 @@ public class BossController : MonoBehaviour
 
         // Computed before AumentarHp changes startingHealth so it scales the base health; e.g. 3
         // ships, 1000 hp, multiplier 0.5 gives 1000.
-        float porcetanjeAdicionalVida = (playerController.navesVivas - 1) * bossComponent.startingHealth * difficultyController.GetStartEasyMultipler();
+        float porcentajeAdicionalVida = (playerController.navesVivas - 1) * bossComponent.startingHealth * difficultyController.GetStartEasyMultipler();
         bossComponent.AumentarHp(difficultyController.GetBossHpDifficultBalance());
         // Adds (multiplier - 1) * base, a reduction when the multiplier is below 1; e.g. 1000 hp
         // at 0.5 subtracts 500.
         bossComponent.AumentarHp(bossComponent.startingHealth*difficultyController.GetStartEasyMultipler() - bossComponent.startingHealth);
         if (modeController.modo != 0)
         {
-            bossComponent.AumentarHp(porcetanjeAdicionalVida);
+            bossComponent.AumentarHp(porcentajeAdicionalVida);
         }
 
         Debug.Log("Total " + bossComponent.startingHealth);
