@@ -101,11 +101,11 @@ public class DropController : MonoBehaviour
 
         if (specialAttackAllowed)
         {
-            int maxmimunAdvance = areaController.GetMaximunAdvance();
+            int maximumAdvance = areaController.GetMaximunAdvance();
             // The drop point falls between 20% and 80% (exclusive) of the area's maximum advance;
             // e.g. max 200 gives 40..159.
-            int minAdvance = maxmimunAdvance * 20 / 100;
-            int maxAdvance = maxmimunAdvance * 80 / 100;
+            int minAdvance = maximumAdvance * 20 / 100;
+            int maxAdvance = maximumAdvance * 80 / 100;
             int newSpecialAttackDropAt = UnityEngine.Random.Range(minAdvance, maxAdvance);
             specialAttackDropAt = newSpecialAttackDropAt;
             canActivateSpecialAttack = true;
