@@ -142,15 +142,15 @@ public class Gun : Weapon
     private void DispararProjectil(float angle, Vector3 position)
     {
         // Pooled objects are reused, so every field is reset before each launch.
-        BaseProjectile projectil3 = cop.GetObject().GetComponent<BaseProjectile>();
-        projectil3.gameAudio = gameAudio;
-        projectil3.SetComplexobjectPool(cop);
-        projectil3.impactFX = projectilImpactFX;
-        projectil3.transform.position = position;
-        projectil3.transform.rotation = Quaternion.Euler(0, angle, 0);
-        projectil3.setVelocity(shootVelocity);
-        projectil3.setDamage(damage);
-        projectil3.Empezar();
+        BaseProjectile projectil = cop.GetObject().GetComponent<BaseProjectile>();
+        projectil.gameAudio = gameAudio;
+        projectil.SetComplexobjectPool(cop);
+        projectil.impactFX = projectilImpactFX;
+        projectil.transform.position = position;
+        projectil.transform.rotation = Quaternion.Euler(0, angle, 0);
+        projectil.setVelocity(shootVelocity);
+        projectil.setDamage(damage);
+        projectil.Empezar();
     }
 
     public void AnadirDano(int damage)

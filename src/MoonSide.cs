@@ -95,14 +95,14 @@ public class MoonSide : PlayerShip
             shootSize = realShootSize + realUltimateSize;
         }
         // Spawns at the transform itself, not at the passed position, which goes unused.
-        MoonShoot projectile2 = Instantiate(projectilePrefab, startProjectileTransform.position, projectilePrefab.transform.rotation);
-        projectile2.impactFX = projectilImpactFX;
-        projectile2.SetHitTimes(timesUntilDestroyShot);
-        projectile2.setTimeToDestroy(sUntilDestroyBullet);
-        projectile2.transform.localScale = Vector3.one * shootSize;
-        projectile2.setVelocity(shootVelocity);
-        projectile2.setDamage(totalDamage);
-        projectile2.Empezar();
+        MoonShoot projectile = Instantiate(projectilePrefab, startProjectileTransform.position, projectilePrefab.transform.rotation);
+        projectile.impactFX = projectilImpactFX;
+        projectile.SetHitTimes(timesUntilDestroyShot);
+        projectile.setTimeToDestroy(sUntilDestroyBullet);
+        projectile.transform.localScale = Vector3.one * shootSize;
+        projectile.setVelocity(shootVelocity);
+        projectile.setDamage(totalDamage);
+        projectile.Empezar();
     }
 
     public override void AumentarPotenciaPorFaltaDeNaves(int navesVivas)
