@@ -38,10 +38,10 @@ public class MovingLaser : MonoBehaviour
     {
         // Two copies of the upgrade-selected drone model are mounted 18 units to either side of
         // the center, each turned 90 degrees to face inward.
-        GameObject z = upgradeController.GetDroneLaserShip();
+        GameObject droneModel = upgradeController.GetDroneLaserShip();
 
-        GameObject instanciado = Instantiate(z, this.transform);
-        GameObject instanciado2 = Instantiate(z, this.transform);
+        GameObject instanciado = Instantiate(droneModel, this.transform);
+        GameObject instanciado2 = Instantiate(droneModel, this.transform);
 
         instanciado.transform.localPosition = new Vector3(-18f, 0, 0.6f);
         instanciado.transform.Rotate(Vector3.up * 90);

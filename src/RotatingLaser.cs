@@ -43,9 +43,9 @@ public class RotatingLaser: MonoBehaviour
             item.SetWidth(2f);
         }
 
-        GameObject z = upgradeController.GetDroneLaserShip();
+        GameObject droneModel = upgradeController.GetDroneLaserShip();
 
-        GameObject instanciado = Instantiate(z, this.transform);
+        GameObject instanciado = Instantiate(droneModel, this.transform);
 
 
 
