@@ -13,8 +13,8 @@ public class SAJulkController : SATemplateController
 
         SAGraphicUpgrade graphicUpgrade = FindObjectOfType<SAGraphicUpgrade>();
         
-        GameObject gunShipModel = graphicUpgrade.GetJulk();
-        Instantiate(gunShipModel, julk.transform);
+        GameObject julkModel = graphicUpgrade.GetJulk();
+        Instantiate(julkModel, julk.transform);
       
     }
 
