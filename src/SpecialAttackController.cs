@@ -120,8 +120,8 @@ public class SpecialAttackController : MonoBehaviour
             if (sa.id == 4) 
             {
                 //A más nivel, mayor radio del drop picker
-                float tiempoMaximo = 0.5f + 0.2f * sa.nivel.Value;
-                dropPicker.SetRadius(tiempoMaximo);
+                float radio = 0.5f + 0.2f * sa.nivel.Value;
+                dropPicker.SetRadius(radio);
             }
 
             if (sa.id == 5)
