@@ -56,14 +56,14 @@ public class PlayerShip : MonoBehaviour
             {
                 // Normally the step scales with frame time; speed 5 at 60 fps moves about 0.083
                 // units per frame.
-                float ms = speed * Time.deltaTime;
+                float step = speed * Time.deltaTime;
                 if (choosePosition)
                 {
                     // Picking a position uses a fixed step per frame regardless of frame time;
                     // speed 5 gives 0.18 units per frame.
-                    ms = speed * 0.036f;
+                    step = speed * 0.036f;
                 }
-                Vector3 position = Vector3.MoveTowards(this.transform.position, destinationToMove - offSet, ms);
+                Vector3 position = Vector3.MoveTowards(this.transform.position, destinationToMove - offSet, step);
                 transform.position = position;
 
             }
