@@ -34,11 +34,11 @@ public class PlayerShield : MonoBehaviour
         hpSlider.maxValue = maxHp;
         hpSlider.value = hp;
 
-        GameObject shieldFx = upgradeController.GetFxShieldHit();
+        GameObject shieldFxPrefab = upgradeController.GetFxShieldHit();
 
         // The prefab field is overwritten with the spawned child instance, which AplicarDaño
         // toggles.
-        shieldFX = Instantiate(shieldFx, transform);
+        shieldFX = Instantiate(shieldFxPrefab, transform);
     }
 
     // Update is called once per frame
