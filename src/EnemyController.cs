@@ -481,8 +481,8 @@ public class EnemyController : MonoBehaviour {
     public void SpawnMiniBoss()
     {
         Vector3 pos = new Vector3(0, 0, 38);
-        GameObject enemyClosen= InstantiateEnemy(launcherMiniBossPrefab,pos);
-        Launcher enemy=enemyClosen.GetComponent<Launcher>();
+        GameObject enemyObj= InstantiateEnemy(launcherMiniBossPrefab,pos);
+        Launcher enemy=enemyObj.GetComponent<Launcher>();
         // Adds the base health once for each extra live player ship; with 3 ships alive it adds 2
         // × startingHealth, and with one ship alive it adds nothing.
         float startHealth = ((playerController.navesVivas - 1) * enemy.startingHealth);
@@ -509,13 +509,13 @@ public class EnemyController : MonoBehaviour {
                 InstantiateEnemy(spaceVIgilPrefab, pos);
                 break;
             case 1:
-                GameObject sk=InstantiateEnemy(suicidePrefab, pos);
-                Suicide suicideEnemy = sk.GetComponent<Suicide>();
+                GameObject suicideGO=InstantiateEnemy(suicidePrefab, pos);
+                Suicide suicideEnemy = suicideGO.GetComponent<Suicide>();
                 suicideEnemy.SetPlayerController(this.playerController);
                 break;
             case 2:
-                GameObject d = InstantiateEnemy(disruptorPrefab, pos);
-                Disruptor disruptor= d.GetComponent<Disruptor>();
+                GameObject disruptorGO = InstantiateEnemy(disruptorPrefab, pos);
+                Disruptor disruptor= disruptorGO.GetComponent<Disruptor>();
                 disruptor.SetGameAudioController(this.gameAudio);
                 disruptor.projectile = (StalkerProjectile)this.enemyProjectileFx;
                 disruptor.projectile.impactFX = this.currentBulletImpactFX;
