@@ -216,9 +216,9 @@ public class Destroyer : Boss
     transform.Translate(direccion * rapidezDesplazamiento);
   }
 
-  public void TransitionTo(int nextEstado)
+  public void TransitionTo(int nuevoEstado)
   {
-    switch (nextEstado)
+    switch (nuevoEstado)
     {
       case 2:
         break;
@@ -250,7 +250,7 @@ public class Destroyer : Boss
     }
 
     // Each case must run before the state switches so timers are set for the new state.
-    estado = nextEstado;
+    estado = nuevoEstado;
 
   }
 
