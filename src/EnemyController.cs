@@ -203,7 +203,7 @@ public class EnemyController : MonoBehaviour {
         return listaEnemigosActivos.ToArray();
     }
 
-    public bool IsTutorialRoundGeneratedAndEnemgiesAlive() {
+    public bool IsTutorialRoundGeneratedAndEnemiesDead() {
         if (listaEnemigosActivos.Count == 0 && rondaTutorialGenerada)
         {
             return true;
@@ -697,7 +697,7 @@ public class EnemyController : MonoBehaviour {
         
         PrepararSiguienteRonda();
         RondaGenerada();
-        // Set after RondaGenerada so IsTutorialRoundGeneratedAndEnemgiesAlive can only be true
+        // Set after RondaGenerada so IsTutorialRoundGeneratedAndEnemiesDead can only be true
         // once every tutorial invader has spawned.
         rondaTutorialGenerada = true;
     }

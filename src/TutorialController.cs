@@ -38,7 +38,7 @@ public class TutorialController : MonoBehaviour {
 
     void Update()
     {
-        if (paso == 2 && enemyController.IsTutorialRoundGeneratedAndEnemgiesAlive())
+        if (paso == 2 && enemyController.IsTutorialRoundGeneratedAndEnemiesDead())
         {
             NextStep();
         }
