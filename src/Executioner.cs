@@ -52,7 +52,7 @@ public class Executioner : Boss
     base.Start();
     gameAudio = FindObjectOfType<GameAudio>();
 
-    estado = 0;
+    estado = MOVING_DOWN;
     shoot = true;
 
     SetRandomPositionForLaser();
@@ -88,7 +88,7 @@ public class Executioner : Boss
     // the exact x.
     if (Mathf.Abs(transform.position.x - positionToActivateLaser) <= .15f)
     {
-      if (estado == 1 || estado == 2)
+      if (estado == MOVING_LEFT || estado == MOVING_RIGHT)
       {
         if (Time.timeSinceLevelLoad >= nextTimeLaserCanActivate)
         {
@@ -109,45 +109,45 @@ public class Executioner : Boss
 
     switch (estado)
     {
-      case 0: //moving down
+      case MOVING_DOWN: //moving down
         direccion = Vector3.forward;
 
         if (transform.position.z <= 24f)
         {
-          estado = 1;
+          estado = MOVING_LEFT;
           animator.SetBool("isLeft", true);
         }
 
         animator.SetBool("isLeft", true);
 
         break;
-      case 1: // moving left
+      case MOVING_LEFT: // moving left
         direccion = Vector3.right;
 
         if (transform.position.x < -11f)
         {
           animator.SetBool("isLeft", false);
-          estado = 2;
+          estado = MOVING_RIGHT;
         }
         break;
-      case 2: // moving right
+      case MOVING_RIGHT: // moving right
         direccion = Vector3.left;
 
         if (transform.position.x > 11f)
         {
-          estado = 1;
+          estado = MOVING_LEFT;
           animator.SetBool("isLeft", true);
         }
 
         break;
-      case 3: // charguing laser
+      case CHARGUE_LASER: // charguing laser
         if (Time.timeSinceLevelLoad > nextLaserActivateTime)
         {
           chargueLaserFX.SetActive(false);
           ActivarLaser();
         }
         break;
-      case 4: // laser attack
+      case LASER_ACTIVE: // laser attack
         if (Time.timeSinceLevelLoad > nextLaserActivateTime)
         {
           DesactivarLaser();
@@ -163,7 +163,7 @@ public class Executioner : Boss
 
   private void ActivarLaser()
   {
-    estado = 4;
+    estado = LASER_ACTIVE;
     laser.Activar();
     nextLaserActivateTime = Time.timeSinceLevelLoad + (msLaserActive / 1000f);
 
@@ -178,7 +178,7 @@ public class Executioner : Boss
     // Range(1, 3) returns 1 or 2, so the boss resumes patrolling in a random direction.
     int nuevoEstado = Random.Range(1, 3);
     estado = nuevoEstado;
-    if (estado == 1)
+    if (estado == MOVING_LEFT)
     {
       animator.SetBool("isLeft", true);
     } else
@@ -196,7 +196,7 @@ public class Executioner : Boss
   private void ActivarCargaLaser()
   {
     animator.SetTrigger("Rayo");
-    estado = 3;
+    estado = CHARGUE_LASER;
 
     chargueLaserFX.SetActive(true);
 
