@@ -60,7 +60,7 @@ public class Reaper : Boss
   {
     base.Start();
 
-    estado = 0;
+    estado = MOVING_DOWN;
 
     gameAudio = FindObjectOfType<GameAudio>();
 
@@ -109,12 +109,12 @@ public class Reaper : Boss
     Vector3 direccion = Vector3.zero;
     switch (estado)
     {
-      case 0: //moving down
+      case MOVING_DOWN: //moving down
         direccion = Vector3.forward;
 
         if (transform.position.z <= 24f)
         {
-          estado = 1;
+          estado = MOVING_LEFT;
           // Patrol timer starts on each arrival, so each patrol lasts msToHitBoss ms (6666 ms by
           // default).
           nextTimeToHitBoss = Time.timeSinceLevelLoad + (msToHitBoss / 1000f);
@@ -123,32 +123,32 @@ public class Reaper : Boss
 
         animator.SetBool("isLeft", true);
         break;
-      case 1: // moving left
+      case MOVING_LEFT: // moving left
         direccion = Vector3.right;
 
         if (transform.position.x < -11f)
         {
           animator.SetBool("isLeft", false);
-          estado = 2;
+          estado = MOVING_RIGHT;
         }
 
         break;
-      case 2: // moving right
+      case MOVING_RIGHT: // moving right
         direccion = Vector3.left;
 
         if (transform.position.x > 11f)
         {
-          estado = 1;
+          estado = MOVING_LEFT;
           animator.SetBool("isLeft", true);
         }
 
         break;
-      case 3: // moving out
+      case MOVING_OUT: // moving out
         direccion = Vector3.back;
 
         if (transform.position.z > 45f)
         {
-          estado = 5;
+          estado = IDLE;
 
           // Even cycles use the rotating laser, odd ones the moving laser.
           if (countLasersShow % 2 == 0)
@@ -167,14 +167,14 @@ public class Reaper : Boss
           countLasersShow = countLasersShow + 1;
         }
         break;
-      case 5:
+      case IDLE:
         if (Time.timeSinceLevelLoad > nextTimeToCome)
         {
           // Re-entry starts from the current off-screen spot with y reset to 0, then falls back
           // through the moving-down case.
           transform.position = new Vector3(transform.position.x, 0f, transform.position.z);
 
-          estado = 0;
+          estado = MOVING_DOWN;
 
           StartCoroutine(RetirarLasers());
         }
@@ -187,9 +187,9 @@ public class Reaper : Boss
     // Only interrupts patrolling, so it cannot cut short leaving, idling or entering.
     if (Time.timeSinceLevelLoad >= nextTimeToHitBoss)
     {
-      if (estado == 1 || estado == 2)
+      if (estado == MOVING_LEFT || estado == MOVING_RIGHT)
       {
-        estado = 3;
+        estado = MOVING_OUT;
       }
     }
   }
