@@ -118,8 +118,7 @@ public class Beamer : PlayerShip {
         base.AumentarPotenciaPorFaltaDeNaves(navesVivas);
         // navesVivas must be nonzero. E.g. damage 10 with 2 ships gives 10+25=35 added to
         // baseDamage.
-        float porcentage = damage + damage * 5f / navesVivas;
-        float danoaSumado = porcentage;
+        float danoaSumado = damage + damage * 5f / navesVivas;
         totalDamage = baseDamage + danoaSumado;
         laser.SetDamage(totalDamage);
     }

@@ -54,8 +54,7 @@ public class BigShoots : PlayerShip
         base.AumentarPotenciaPorFaltaDeNaves(navesVivas);
         // Integer math: 10 + 10*5/3 = 10+16 = 26. Unlike Beamer, it adds cumulatively on every
         // call.
-        int porcentage = damage + damage * 5 / navesVivas;
-        int danoaSumado = porcentage;
+        int danoaSumado = damage + damage * 5 / navesVivas;
         totalDamage += danoaSumado;
     }
     public override void AumentarPotenciaPorMuerte(int navesVivas)

@@ -85,8 +85,7 @@ public class Energy : PlayerShip {
 	{
 		base.AumentarPotenciaPorFaltaDeNaves (navesVivas);
 		// Based on baseDamage and added cumulatively; e.g. 10 + 10*5/2 = 35 each call.
-		float porcentage = baseDamage + baseDamage * 5f / navesVivas;
-		float danoaSumado = porcentage;
+		float danoaSumado = baseDamage + baseDamage * 5f / navesVivas;
 		currentDamage += danoaSumado;
 		energyFieldWeapon.SetDamage (currentDamage);
 	}

@@ -41,8 +41,7 @@ public class Falcot : PlayerShip {
 	public override void AumentarPotenciaPorFaltaDeNaves(int navesVivas)
 	{
 		base.AumentarPotenciaPorFaltaDeNaves (navesVivas);
-		int porcentage = damage + damage * 5 / navesVivas;
-		int danoaSumado = porcentage;
+		int danoaSumado = damage + damage * 5 / navesVivas;
 		totalDamage = baseDamage + danoaSumado;
 		gun.SetDamage (totalDamage);
 	}

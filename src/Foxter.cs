@@ -152,8 +152,7 @@ public class Foxter : PlayerShip
     {
         base.AumentarPotenciaPorFaltaDeNaves(navesVivas);
         // Integer division: with damage 10 and 4 ships, 10 + 50/4 = 22 is added to baseDamage.
-        int porcentage = damage + damage * 5 / navesVivas;
-        int danoaSumado = porcentage;
+        int danoaSumado = damage + damage * 5 / navesVivas;
         totalDamage = baseDamage + danoaSumado;
     }
     public override void AumentarPotenciaPorMuerte(int navesVivas)
