@@ -94,8 +94,7 @@ public class EnergyField : Weapon
 
                 if (idamageable != null)
                 {
-                    float finalDmg = damage;
-                    idamageable.OnTakeDamage(finalDmg);
+                    idamageable.OnTakeDamage(damage);
                 }
             }
         }

@@ -213,8 +213,7 @@ public class Laser : Weapon
 
             if (isForAttackPlayer)
             {
-                float damageForUpgrades = damage;
-                playerController.AplicarDaño(damageForUpgrades);
+                playerController.AplicarDaño(damage);
             }
             else
             {
@@ -227,8 +226,7 @@ public class Laser : Weapon
 
                 if (enemy != null)
                 {
-                    float damageForUpgrades = damage;
-                    enemy.OnTakeDamage(damageForUpgrades);
+                    enemy.OnTakeDamage(damage);
                 }
             }
         }

@@ -43,8 +43,7 @@ public class LaserSkill : MonoBehaviour
                 IDamageble enemy = hit.collider.gameObject.GetComponent<IDamageble>();
                 if (enemy != null)
                 {
-                    float damageForUpgrades = damage;
-                    enemy.OnTakeDamage(damageForUpgrades);
+                    enemy.OnTakeDamage(damage);
                 }
             }
 
