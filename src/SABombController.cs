@@ -39,8 +39,7 @@ public class SABombController : SATemplateController {
 
     public override float GetDuration()
     {
-        float duracion = (float)bombDirector.duration;
-        return duracion;
+        return (float)bombDirector.duration;
     }
 
     public override PlayableDirector IniciarAnimacion()

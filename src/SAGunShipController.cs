@@ -48,8 +48,7 @@ public class SAGunShipController : SATemplateController {
 
     public override float GetDuration()
     {
-        float duracion = (float)playableDirector.duration;
-        return duracion;
+        return (float)playableDirector.duration;
     }
 
     public override PlayableDirector IniciarAnimacion()

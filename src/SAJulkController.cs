@@ -27,8 +27,7 @@ public class SAJulkController : SATemplateController
 
     public override float GetDuration()
     {
-        float duracion = (float)playableDirector.duration;
-        return duracion;
+        return (float)playableDirector.duration;
     }
 
     public override PlayableDirector IniciarAnimacion()

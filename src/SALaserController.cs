@@ -79,8 +79,7 @@ public class SALaserController : SATemplateController {
 
     public override float GetDuration()
     {
-        float duration = (float)laserDirector.duration;
-        return duration;
+        return (float)laserDirector.duration;
     }
 
     /// <summary>
