@@ -106,8 +106,7 @@ public class DropController : MonoBehaviour
             // e.g. max 200 gives 40..159.
             int minAdvance = maximumAdvance * 20 / 100;
             int maxAdvance = maximumAdvance * 80 / 100;
-            int newSpecialAttackDropAt = UnityEngine.Random.Range(minAdvance, maxAdvance);
-            specialAttackDropAt = newSpecialAttackDropAt;
+            specialAttackDropAt = UnityEngine.Random.Range(minAdvance, maxAdvance);
             canActivateSpecialAttack = true;
         }
         else
@@ -237,7 +236,7 @@ public class DropController : MonoBehaviour
     {
         GameObject newDrop = Instantiate(prefab.gameObject, position, prefab.transform.rotation);
         // The visual model is created as a child of the drop so it moves and is destroyed with it.
-        GameObject newDropModel = Instantiate(model, newDrop.transform);
+        Instantiate(model, newDrop.transform);
     }
 
 }
