@@ -35,7 +35,6 @@ public class AsteroidController : MonoBehaviour
 
     private Quaternion GetRandomRotation()
     {
-        Quaternion rot = Quaternion.Euler(Random.Range(0f, 360f), Random.Range(0f, 360f), Random.Range(0f, 360f));
-        return rot;
+        return Quaternion.Euler(Random.Range(0f, 360f), Random.Range(0f, 360f), Random.Range(0f, 360f));
     }
 }

@@ -58,22 +58,14 @@ public class AsteroidFieldGenerator : MonoBehaviour
 
     private Vector3 GetRandomPosition(Vector3 origen)
     {
-        Vector3 retorno = Vector3.zero;
-
         // Picks a uniform offset inside a box centred on origen. For example, amplitudCinturonX 10
         // gives an x between -10 and 10 around it.
-        retorno = origen + new Vector3(Random.Range(-amplitudCinturonX, amplitudCinturonX), Random.Range(-amplitudCinturonY, amplitudCinturonY), Random.Range(-amplitudCinturonZ, amplitudCinturonZ));
-
-        return retorno;
+        return origen + new Vector3(Random.Range(-amplitudCinturonX, amplitudCinturonX), Random.Range(-amplitudCinturonY, amplitudCinturonY), Random.Range(-amplitudCinturonZ, amplitudCinturonZ));
     }
 
     private Quaternion GetRandomRotation()
     {
-        Quaternion retorno;
-
-        retorno = Quaternion.Euler(Random.Range(0f, 360f), Random.Range(0f, 360f), Random.Range(0f, 360f));
-
-        return retorno;
+        return Quaternion.Euler(Random.Range(0f, 360f), Random.Range(0f, 360f), Random.Range(0f, 360f));
     }
 
 
