@@ -34,8 +34,7 @@ public class DifficultyController : MonoBehaviour
                 // In mode 1 area counts half, using integer division, and the history level
                 // replaces the last completed level.
                 multipleWorldLevel = multipleWorldLevel / 2;
-                int currentLevel = FindObjectOfType<HistoryManager>().GetCurrentHistoryLevel();
-                lastLevelComplete = currentLevel;
+                lastLevelComplete = FindObjectOfType<HistoryManager>().GetCurrentHistoryLevel();
                 break;
             default:
                 break;

@@ -176,8 +176,7 @@ public class Executioner : Boss
     nextTimeLaserCanActivate = Time.timeSinceLevelLoad + (msBetweenLasers / 1000f);
 
     // Range(1, 3) returns 1 or 2, so the boss resumes patrolling in a random direction.
-    int nuevoEstado = Random.Range(1, 3);
-    estado = nuevoEstado;
+    estado = Random.Range(1, 3);
     if (estado == MOVING_LEFT)
     {
       animator.SetBool("isLeft", true);
