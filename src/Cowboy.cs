@@ -229,8 +229,8 @@ public class Cowboy : Boss
       return;
     }
 
-    // Animator is off during dashes so it cannot override the rotation set here; nothing shown
-    // turns it back on.
+    // Animator is off during dashes so it cannot override the rotation set here; nothing turns it
+    // back on.
     animator.enabled = false;
 
     // Each dash flips direction: top lanes when heading down, bottom lanes when heading up.
