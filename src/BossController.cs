@@ -185,7 +185,7 @@ public class BossController : MonoBehaviour
         contToSpawnBoss++;
         // In mode 0 every call triggers a boss; in other modes the counter must reach 2, so both
         // the enemy and special-attack sources must report ready. NuevaArea resets the count.
-        if (contToSpawnBoss >= 2 || modeController.modo == 0)
+        if (contToSpawnBoss >= 2 || modeController.modo == ModeController.MODO_TUTORIAL)
         {
             // With automatic release off, OnBeforeBoss still fires so a listener can call
             // NuevoBoss itself.
@@ -279,7 +279,7 @@ public class BossController : MonoBehaviour
         // Adds (multiplier - 1) * base, a reduction when the multiplier is below 1; e.g. 1000 hp
         // at 0.5 subtracts 500.
         bossComponent.AumentarHp(bossComponent.startingHealth*difficultyController.GetStartEasyMultipler() - bossComponent.startingHealth);
-        if (modeController.modo != 0)
+        if (modeController.modo != ModeController.MODO_TUTORIAL)
         {
             bossComponent.AumentarHp(porcentajeAdicionalVida);
         }

@@ -30,7 +30,7 @@ public class DifficultyController : MonoBehaviour
 
         switch (this.modeController.modo)
         {
-            case 1:
+            case ModeController.MODO_HISTORIA:
                 // In mode 1 area counts half, using integer division, and the history level
                 // replaces the last completed level.
                 multipleWorldLevel = multipleWorldLevel / 2;

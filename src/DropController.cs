@@ -70,10 +70,10 @@ public class DropController : MonoBehaviour
         bool specialAttackAllowed = true;
         switch (modeController.modo)
         {
-            case 0:
+            case ModeController.MODO_TUTORIAL:
                 specialAttackAllowed = false;
                 break;
-            case 1:
+            case ModeController.MODO_HISTORIA:
                 // Range(0, 101) gives 0..100, so this is about a 70/101 chance; the default branch
                 // is about 60/101.
                 int chance1 = UnityEngine.Random.Range(0, 101);
